@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DemoBullet : MonoBehaviour 
+{
+    public DemoBullet()
+    {
+
+    }
+    public virtual void Hurt() { }
+}

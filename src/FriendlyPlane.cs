@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FriendlyPlane : MonoBehaviour
+{
+    public int id;
+}

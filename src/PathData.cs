@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PathData : MonoBehaviour
+{
+    public iTween.EaseType type;
+    public float PlaneSpeed = 5f;
+}
