@@ -24,7 +24,7 @@ public class MyNPCController:MonoBehaviour
 		{
 			if(Instance == null)
 			{
-					Instance = MonoInstancePool.getInstance<MyNPCController> (isDontDestroy:false,nameStr:"_MyNPCController");
+					Instance = MonoInstancePool.getInstance<MyNPCController> (false,"_MyNPCController");
 			}
 			return Instance;
 		}

@@ -30,7 +30,7 @@ public class NPC : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        BezierMover paoDanSpeed = transform.GetComponent<BezierMover>();
+        PlayerMove paoDanSpeed = transform.GetComponent<PlayerMove>();
         if (paoDanSpeed != null)
         {
             normalSpeed = paoDanSpeed.speed;
@@ -114,8 +114,8 @@ public class NPC : MonoBehaviour
         ifInSlowDown = true;
         Action action = () =>
         {
-            transform.GetComponent<BezierMover>().speed -= speedRate;
-            if (transform.GetComponent<BezierMover>().speed <= 4)
+            transform.GetComponent<PlayerMove>().speed -= speedRate;
+            if (transform.GetComponent<PlayerMove>().speed <= 4)
             {
                 updateList.Clear();
                 RecoverySpeed();
@@ -128,10 +128,10 @@ public class NPC : MonoBehaviour
     {
         Action action = () =>
         {
-            transform.GetComponent<BezierMover>().speed += speedRate2;
-            if (transform.GetComponent<BezierMover>().speed >= normalSpeed)
+            transform.GetComponent<PlayerMove>().speed += speedRate2;
+            if (transform.GetComponent<PlayerMove>().speed >= normalSpeed)
             {
-                transform.GetComponent<BezierMover>().speed = normalSpeed;
+                transform.GetComponent<PlayerMove>().speed = normalSpeed;
                 updateList.Clear();
                 ifInSlowDown = false;
 

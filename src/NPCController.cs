@@ -73,7 +73,7 @@ public class NPCController : MonoBehaviour
                     nc = animObj.AddComponent<NPC>();
 
                     //动画，  NPC移动
-                    BezierMover mover = animObj.AddComponent<BezierMover>();
+                    PlayerMove mover = animObj.AddComponent<PlayerMove>();
                     mover.points = PathController.instance.GetRandeomPath();
                     mover.tangentLengths = 5;
                     Transform pp = mover.pointsParent;
@@ -88,7 +88,7 @@ public class NPCController : MonoBehaviour
                 }
                 else
                 {
-                    BezierMover mover = nc.GetComponent<BezierMover>();
+                    PlayerMove mover = nc.GetComponent<PlayerMove>();
                     mover.points = PathController.instance.GetRandeomPath();
                     mover.tangentLengths = 5;
                     Transform pp = mover.pointsParent;

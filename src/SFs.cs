@@ -50,7 +50,7 @@ public static class SFs
         return null;
     }
 
-    public static T Ficd<T>(Component host, string name = null) where T : Component
+    public static T Ficd<T>(this Component host, string name = null) where T : Component
     {
         if (host == null)
         {

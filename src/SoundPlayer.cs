@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-public enum AudioType { SOUND, BACKGROUD, VOICE }
 /// <summary>
 /// Plays touchAudio on pointer enter and removeAudio on exit. If the pointer stays for the length
 /// of touchAudio, PressAudio follows once.

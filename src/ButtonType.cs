@@ -1,0 +1,7 @@
+/// <summary>
+/// 按钮类型
+/// </summary>
+public enum ButtonType
+{
+    UIStart
+}
