@@ -50,7 +50,7 @@ public class DemoPlayerBullet : MonoBehaviour
     {
         if (updateActionList != null && updateActionList.Count > 0)
         {
-            updateActionList.ForEach(item => {
+            new List<Action>(updateActionList).ForEach(item => {
                 item();
             });
         }

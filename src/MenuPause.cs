@@ -4,6 +4,12 @@ using UnityEngine.UI;
 public class MenuPause : MenuOption
 {
     public Text Score;
+    public override void OnEnter()
+    {
+        base.OnEnter();
+        RasetScore();
+    }
+
     public void RasetScore()
     {
         Score.text = GlobalVariable.score.ToString();

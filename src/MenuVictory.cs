@@ -29,6 +29,12 @@ public class MenuVictory : Menu
         }
     }
 
+    public override void OnEnter()
+    {
+        base.OnEnter();
+        HideBtnContinue();
+    }
+
     public void NextLevel()
     {   
         GlobalVariable.GoNextScene();
