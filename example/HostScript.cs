@@ -137,9 +137,19 @@ public class HostScript
             camera.transform.LookAt(tracked.transform.position);
     }
 
-    static GameObject Find(string name)
+    /// <summary>The first active object named name, or at the path parent/.../name.</summary>
+    public static GameObject Find(string name)
     {
-        return EngineLoop.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        string[] path = name.Split('/');
+        return EngineLoop.AllObjects().FirstOrDefault(o => o.activeInHierarchy && Matches(o.transform, path));
+    }
+
+    static bool Matches(Transform t, string[] path)
+    {
+        for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+            if (t == null || t.name != path[i])
+                return false;
+        return true;
     }
 
     static float Number(string text)

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Random = UnityEngine.Random;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +34,7 @@ public static class Game
         Application.dataPath = saveDir;
         Output = new StringWriter();
         Debug.Output = Output;
+        Random.InitState(1);
         foreach (var initial in InitialStatics)
         {
             object value = initial.Value;
@@ -87,7 +89,18 @@ public static class Game
 
     public static GameObject Find(string name)
     {
-        return EngineLoop.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        return HostScript.Find(name);
+    }
+
+    /// <summary>A main camera (with an AudioListener) at the origin looking along +Z, and a gaze input module.</summary>
+    public static GameObject Head()
+    {
+        var head = new GameObject("Head");
+        head.tag = "MainCamera";
+        head.AddComponent<Camera>();
+        head.AddComponent<AudioListener>();
+        new GameObject("EventSystem").AddComponent<GazeInputModule>();
+        return head;
     }
 
     public static void NoScriptErrors()
