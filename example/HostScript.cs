@@ -60,6 +60,7 @@ public class HostScript
                 tracked = null;
                 Wait(Number(arg));
                 trackEnemies = false;
+                tracked = null;
                 break;
             case "fly":
                 Fly(Number(arg));

@@ -25,6 +25,7 @@ public class Appear : BaseState {
 	public override void EnterState ()
 	{
 		DemoPlayerController.instance.ShowTutorials();
+		DemoPlayerController.instance.ShowDialog(1);
 		if (GlobalVariable.initGame != null) {
 			GlobalVariable.initGame.isMianUI = true;
 		}
