@@ -158,4 +158,19 @@ public class FlowTests
         Assert.Equal(GameStage.Fight, StateManager.currentGameState);
         Game.NoScriptErrors();
     }
+
+    [Fact]
+    public void J12_TheLastLevelHidesContinue()
+    {
+        string save = Game.NewSave();
+        Game.Reset(save);
+        PlayerPrefs.SetInt("PassLevel", 3);
+        Game.Start(save, "wait 2", "look SelectLevel", "wait 6.5", "look Cell3/UnLock", "wait 1.2", "wait 9", "click", "wait 8", "fight 40");
+        Assert.Equal("space_05", Application.loadedLevelName);
+        Assert.Equal("PanelVictory", Panels());
+        Assert.Null(Game.Find("Continue"));
+        Assert.NotNull(Game.Find("VictoryMainMenu"));
+        Assert.Equal(4, PlayerPrefs.GetInt("PassLevel"));
+        Game.NoScriptErrors();
+    }
 }

@@ -115,7 +115,8 @@ namespace UnityEngine
             return a;
         }
 
-        private static Quaternion Normalized(Quaternion q)
+        /// <summary>Unit length; a zero quaternion (an unset value) becomes identity, as the engine treats it.</summary>
+        internal static Quaternion Normalized(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));
             if (m < 1E-12f) return identity;

@@ -33,7 +33,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
+            set { m_LocalRotation = Quaternion.Normalized(value); }
         }
 
         public Vector3 localScale
@@ -59,7 +59,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return ReferenceEquals(m_Parent, null) ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = ReferenceEquals(m_Parent, null) ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+            set { m_LocalRotation = ReferenceEquals(m_Parent, null) ? Quaternion.Normalized(value) : Quaternion.Inverse(m_Parent.rotation) * Quaternion.Normalized(value); }
         }
 
         public Vector3 lossyScale
