@@ -165,7 +165,7 @@ public class AudioPrefab : MonoBehaviour
 			}
 		}
 		if (is3D) {
-			if (targetPos != Vector3.zero) {
+			if (targetPos == Vector3.zero) {
 				if (target != null) {
 					transform.position = target.transform.position;
 				}

@@ -82,7 +82,7 @@ public class DemoCachePool : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < cacheThisFrame.Count; i++)
+        for (int i = cacheThisFrame.Count - 1; i >= 0; i--)
         {
             CacheGob cg = cacheThisFrame[i];
             cg.frame--;

@@ -14,7 +14,7 @@ public class TimerItem{
 	public void Run(float time){
 		float count = time - this.currentTime;
 		if(count >= this.delayTime){
-			float runTime = count / this.delayTime - 1;
+			int runTime = (int)(count / this.delayTime);
 			float remainder = count % this.delayTime;
 			for(int i = 0; i < runTime; i++){
 				if(callback != null){

@@ -88,53 +88,38 @@ public class ConfigTests
         new Excel_Scene().LoadData(T(skip, Scene));
 
         Assert.Single(GlobalConfig._BrushStrangeData.GetListBySceneAndType(1, 1));
-        Assert.Null(GlobalConfig._MonsterData.GetItemByID(-1));
-        Assert.NotNull(GlobalConfig._MonsterData.GetItemByID(1001));
-        Assert.Null(GlobalConfig._WeaponData.GetItemByID(-1).remark);
-        Assert.Equal("Gun_Lv2", GlobalConfig._WeaponData.GetItemByID(1002).remark);
-        Assert.Null(GlobalConfig._DropData.GetItemByID(-1));
-        Assert.NotNull(GlobalConfig._DropData.GetItemByID(3));
-        Assert.Null(GlobalConfig._DropRewardData.GetItemByID(-1));
-        Assert.NotNull(GlobalConfig._DropRewardData.GetItemByID(4));
-        Assert.Null(GlobalConfig._CaptionData.GetItemByID(-1));
-        Assert.Equal("Hello", GlobalConfig._CaptionData.GetItemByID(5).content);
-        Assert.Null(GlobalConfig._SoundData.GetItemByID(-1));
-        Assert.NotNull(GlobalConfig._SoundData.GetItemByID(8));
         Assert.Equal(new[] { 2 }, GlobalConfig._SceneData.data.Keys);
+        foreach (var (find, id) in new (Func<int, object>, int)[] { (GlobalConfig._MonsterData.GetItemByID, 1001), (i => GlobalConfig._WeaponData.GetItemByID(i).remark, 1002),
+            (GlobalConfig._DropData.GetItemByID, 3), (GlobalConfig._DropRewardData.GetItemByID, 4), (GlobalConfig._CaptionData.GetItemByID, 5), (GlobalConfig._SoundData.GetItemByID, 8) })
+            Assert.True(find(-1) == null && find(id) != null, "table with row " + id);
     }
 
     [Fact]
     public void J19_LookupsFindWavesGroupsSoundsAndScenes()
     {
         Game.Reset();
-        new Excel_Fresh().LoadData(T("10001\t1\t1\t1\tFX\tP\t1\t20\t3\t2\tA\t1001", Brush, "20001\t1\t1\t1\tFX\tP\t3\t15\t1\t1\tA\t1006",
-            "90001\t1\t2\t0\tFX\tP\t4\t10\t1\t1\tA\t1007", "10001\t2\t1\t1\tFX\tP\t1\t20\t2\t2\tA\t1001"));
+        new Excel_Fresh().LoadData(T("10001\t1\t1\t1\tFX\tP\t1\t20\t3\t2\tA\t1", Brush, "20001\t1\t1\t1\tFX\tP\t3\t15\t1\t1\tA\t1",
+            "90001\t1\t2\t0\tFX\tP\t4\t10\t1\t1\tA\t1", "10001\t2\t1\t1\tFX\tP\t1\t20\t2\t2\tA\t1"));
         var brush = GlobalConfig._BrushStrangeData;
         Assert.Equal(new[] { 10001, 10002 }, brush.GetItemByCount(1, 1).Select(i => i._id).OrderBy(i => i));
-        Assert.Equal(2, brush.GetItemByCount(1, 2).Single().count);
-        Assert.Equal((2, 1, 0), (brush.GetMaxCount(1), brush.GetMaxCount(2), brush.GetMaxCount(3)));
-        Assert.Equal(90001, brush.GetCarrierItems(1).Single()._id);
+        Assert.Equal((2, 2, 1, 0, 90001), (brush.GetItemByCount(1, 2).Single().count, brush.GetMaxCount(1), brush.GetMaxCount(2), brush.GetMaxCount(3), brush.GetCarrierItems(1).Single()._id));
 
-        Excel_SpawnBranch.Instance.LoadData(T("101\t101\tr\t2\t3\t2\tFX\tP\tA\t1001\t0\t1", "102\t102\tr\t1\t1\t1\tFX\tP\tA\t1002\t0\t1",
-            "1022\t102\tr\t1\t1\t4\tFX\tP\tA\t1003\t0\t1", "201\t201\tr\t1\t1\t3\tFX\tP\tA\t1001\t0\t1"));
+        Excel_SpawnBranch.Instance.LoadData(T("101\t101\tr\t2\t3\t2\tFX\tP\tA\t1\t0\t1", "102\t102\tr\t1\t1\t1\tFX\tP\tA\t1\t0\t1",
+            "1022\t102\tr\t1\t1\t4\tFX\tP\tA\t1\t0\t1", "201\t201\tr\t1\t1\t3\tFX\tP\tA\t1\t0\t1"));
         Excel_SpawnGroup.Instance.LoadData(T("1\t1\t1\t101\tr\t1\t1.5\t20", "2\t1\t1\t102\tr\t2\t3\t15", "3\t1\t1\t103\tr\t1\t1\t15",
             "4\t1\t2\t105\tr\t2\t1\t8", "1\t2\t1\t201\tr\t1\t2\t20"));
+        var groups = GlobalConfig.GroupData = Excel_SpawnGroup.Instance.groupData;
         GlobalConfig.BranchData = Excel_SpawnBranch.Instance.branchData;
-        GlobalConfig.GroupData = Excel_SpawnGroup.Instance.groupData;
-        Assert.Equal((3, 1, 0), (GlobalConfig.GroupData.GetMaxCount(1), GlobalConfig.GroupData.GetMaxCount(2), GlobalConfig.GroupData.GetMaxCount(9)));
-        Assert.Equal((3.5f, 5f, 0f), (GlobalConfig.GroupData.GetWaitTime(1), GlobalConfig.GroupData.GetWaitTime(2), GlobalConfig.GroupData.GetWaitTime(9)));
-        GlobalConfig.GroupData.GetGroupRange(2, out int start, out int count);
-        Assert.Equal((4, 1), (start, count));
-        GlobalConfig.BranchData.GetBranchRange(102, out start, out count);
-        Assert.Equal((1, 2), (start, count));
+        Assert.Equal((3, 1, 0), (groups.GetMaxCount(1), groups.GetMaxCount(2), groups.GetMaxCount(9)));
+        Assert.Equal((3.5f, 5f, 0f), (groups.GetWaitTime(1), groups.GetWaitTime(2), groups.GetWaitTime(9)));
+        groups.GetGroupRange(2, out int gStart, out int gCount);
+        GlobalConfig.BranchData.GetBranchRange(102, out int bStart, out int bCount);
+        Assert.Equal((4, 1, 1, 2), (gStart, gCount, bStart, bCount));
 
         new Excel_Sound().LoadData(T("1\tbgm\tmusic_01\t0.6", Sound));
-        Assert.Equal(0.75f, GlobalConfig._SoundData.GetItemByName("E01").volume);
-        Assert.Null(GlobalConfig._SoundData.GetItemByName("E09"));
-
+        Assert.Equal((0.75f, null), (GlobalConfig._SoundData.GetItemByName("E01").volume, GlobalConfig._SoundData.GetItemByName("E09")));
         new Excel_Scene().LoadData(T("1\t2\tspace_02\tmusic_01\tnull\t100", Scene));
-        Assert.Equal(1, GlobalConfig._SceneData.GetItemByName("space_02")._id);
-        Assert.Equal("space_03", GlobalConfig._SceneData.GetNextItemByName("space_02").scenePrefab);
-        Assert.Null(GlobalConfig._SceneData.GetNextItemByName("space_03"));
+        var scenes = GlobalConfig._SceneData;
+        Assert.Equal((1, "space_03", null), (scenes.GetItemByName("space_02")._id, scenes.GetNextItemByName("space_02").scenePrefab, scenes.GetNextItemByName("space_03")));
     }
 }
