@@ -132,16 +132,6 @@ namespace UnityEngine
             }
         }
 
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                m_Paused = false;
-                m_Playing = true;
-                m_StartedAt = Now;
-            }
-        }
-
         public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve)
         {
             m_Curves[type] = curve;

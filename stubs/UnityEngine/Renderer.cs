@@ -11,16 +11,7 @@ namespace UnityEngine
 
         [field: SerializeField] public bool enabled { get; set; } = true;
 
-        /// <summary>Settable here (nothing is drawn); true unless a test or host says otherwise.</summary>
-        [field: SerializeField] public bool isVisible { get; set; } = true;
-
         [field: SerializeField] public int sortingOrder { get; set; }
-
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set { SetFirst(value); }
-        }
 
         /// <summary>This renderer's own copy of its first material. A renderer that has none (a blank
         /// placeholder) gets a plain new material, so code that tints it finds one.</summary>

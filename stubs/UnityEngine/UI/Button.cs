@@ -1,15 +1,7 @@
-// Stand-in for UnityEngine.UI.Button: a clickable UI element; here it only keeps enabled and its
-// click listeners (nothing clicks it but code).
-using UnityEngine.Events;
-
+// Stand-in for UnityEngine.UI.Button: a clickable UI element; here it only keeps enabled.
 namespace UnityEngine.UI
 {
     public class Button : MonoBehaviour
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 }
