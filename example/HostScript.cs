@@ -179,6 +179,9 @@ public class HostScript
                 + ", weapon " + (player.weapon != null && player.weapon.weaponItem != null ? player.weapon.weaponItem._id.ToString() : "none")
                 + ", missiles " + player.missiles.Count(m => m.activeSelf));
         }
+        string npcFight = NpcScene.Describe();
+        if (npcFight != null)
+            output.WriteLine(npcFight);
         if (GlobalVariable.blood <= 0 || Application.isQuitRequested)
             output.WriteLine(Application.isQuitRequested ? "the game quit" : "no blood left");
     }

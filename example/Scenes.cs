@@ -66,7 +66,31 @@ public static class Scenes
             case NpcFight:
                 NpcScene.Setup();
                 break;
+            default:
+                if (name == GlobalConfig._SceneData.GetItemByID(2).scenePrefab)
+                    Carrier();
+                break;
         }
+    }
+
+    /// <summary>The second level's carrier (DemoHangMu): a box the guns' raycasts hit, its explosion
+    /// points and flashing parts, and the break-up effect it shows at zero blood.</summary>
+    static void Carrier()
+    {
+        new GameObject("mjbp_01_TX").AddComponent<ParticleSystem>().transform.position = new Vector3(-40, -20, 50);
+        var carrier = Inactive("HangMu");
+        carrier.transform.position = new Vector3(-40, -20, 50);
+        carrier.AddComponent<BoxCollider>().size = new Vector3(12, 6, 30);
+        for (int i = 1; i <= 3; i++)
+            Child(carrier, "point_0" + i).transform.localPosition = new Vector3(0, 3, -15 + 7.5f * i);
+        for (int i = 1; i <= 2; i++)
+        {
+            var part = Child(carrier, "HangMu_part_0" + i);
+            part.AddComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/Default");
+            part.AddComponent<Htlt>();
+        }
+        carrier.AddComponent<DemoHangMu>().MaxBlood = 50;
+        carrier.SetActive(true);
     }
 
     static GameObject Inactive(string name)

@@ -66,7 +66,7 @@ public class NPCController : MonoBehaviour
                 if (nc == null)
                 {
                     
-                    GameObject fx = ResourcesFactory.Instance.Get3DFx(rdm.Next(3) == 0 ? "FeiJi_02":" FeiJi_01");
+                    GameObject fx = ResourcesFactory.Instance.Get3DFx(rdm.Next(3) == 0 ? "FeiJi_02":"FeiJi_01");
                     if (fx == null)
                         return;
                     GameObject animObj= UnityEngine.Object.Instantiate(fx);

@@ -25,6 +25,7 @@ public class PaoDanController : MonoBehaviour
             transform.Translate(transform.forward * Time.deltaTime * 30, Space.World);
 
             List<Transform> lst = NPCController.instance.GetAllNpcByRadius(transform, 2);
+            lst.AddRange(MeteoriteController.instance.GetAllMeteoriteByRadius(transform, 2));
             if (lst.Count > 0)
             {
                 lst.ForEach(item => {
@@ -46,7 +47,7 @@ public class PaoDanController : MonoBehaviour
     {
         if (updateActionList != null && updateActionList.Count > 0)
         {
-            updateActionList.ForEach(item => {
+            new List<Action>(updateActionList).ForEach(item => {
                 item();
             });
         }

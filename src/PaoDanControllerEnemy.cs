@@ -55,4 +55,11 @@ public class PaoDanControllerEnemy : MonoBehaviour
     {
         CachePoolController.instance.CacheObj(gameObject);
     }
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.GetComponent<SelfAttackedTrigger>() != null)
+        {
+            PlayerController.instance.ShowHurt();
+        }
+    }
 }

@@ -284,7 +284,6 @@ namespace UnityEngine
                 if (Time.time < e.Due) continue;
                 if (e.Rate > 0f) e.Due += e.Rate;
                 else e.Cancelled = true;
-                if (!e.Owner.gameObject.activeInHierarchy) continue;
                 Messages.CallByName(e.Owner, e.Method);
             }
         }
