@@ -70,6 +70,9 @@ public class FlowTests
         Assert.False(DemoPlayerController.instance.isAttack);
         Game.Run("fight 2");
         Assert.True(DemoPlayerController.instance.isAttack);
+        Vector3 gun = DemoPlayerController.instance.tweenPos[0].transform.localPosition;
+        Game.Run("fight 0.04");
+        Assert.NotEqual(gun, DemoPlayerController.instance.tweenPos[0].transform.localPosition);
         Assert.Contains("wave 2/3", Game.Print());
         Game.Run("fight 3");
         Assert.True(GlobalVariable.score > 0);
