@@ -163,6 +163,8 @@ public class HostScript
     {
         output.WriteLine("scene " + Application.loadedLevelName + ", state " + StateManager.currentGameState
             + ", time " + Time.time.ToString("F1", CultureInfo.InvariantCulture));
+        foreach (AudioPrefab music in EngineLoop.FindComponents<AudioPrefab>().Where(a => a.gameObject.activeInHierarchy && a.audioType == AudioType.MUSIC))
+            output.WriteLine("music " + music.audioClipName + (music.isMute ? " (muted)" : ""));
         foreach (Menu menu in EngineLoop.FindComponents<Menu>().Where(m => m.gameObject.activeInHierarchy))
         {
             var texts = menu.GetComponentsInChildren<UnityEngine.UI.Text>()
@@ -177,7 +179,11 @@ public class HostScript
                 + ", wave " + player.countText.text + player.totalCountText.text
                 + ", blood " + player.bloodGob.Count(b => b.activeSelf)
                 + ", weapon " + (player.weapon != null && player.weapon.weaponItem != null ? player.weapon.weaponItem._id.ToString() : "none")
-                + ", missiles " + player.missiles.Count(m => m.activeSelf));
+                + ", missiles " + player.missiles.Count(m => m.activeSelf)
+                + ", locks " + DemoEnemyArrowController.instance.activeArrow.Count(a => a.gameObject.activeSelf)
+                + ", arrows " + DemoArrowController.instance.activeArrow.Count(a => a.gameObject.activeSelf));
+            if (player.dialog.gameObject.activeInHierarchy)
+                output.WriteLine("caption " + player.dialog.GetComponentInChildren<UnityEngine.UI.Text>().text);
         }
         string npcFight = NpcScene.Describe();
         if (npcFight != null)
