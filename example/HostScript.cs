@@ -39,7 +39,7 @@ public class HostScript
         }
     }
 
-    public void Do(string line)
+    void Do(string line)
     {
         string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         string arg = words.Length > 1 ? words[1] : "";
@@ -96,7 +96,7 @@ public class HostScript
     }
 
     /// <summary>Steps frames for the given seconds; the head keeps looking at what it looks at.</summary>
-    public void Wait(float seconds)
+    void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 1e-4f; t += FrameTime)
         {
