@@ -22,18 +22,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal bool killed;
 
-        /// <summary>Stops the tween where it is; with complete it first jumps to the end and calls OnComplete.</summary>
-        public void Kill(bool complete = false)
-        {
-            if (killed) return;
-            killed = true;
-            if (complete)
-            {
-                Apply(1f);
-                if (onComplete != null) onComplete();
-            }
-        }
-
         internal virtual void Apply(float easedFraction) { }
 
         /// <summary>Moves the tween on by dt; returns true when it has finished.</summary>

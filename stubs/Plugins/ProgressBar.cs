@@ -17,7 +17,7 @@ namespace ProgressBar
     /// <summary>
     /// A bar whose Value runs from 0 to 100 (IncrementValue(4) five times a second fills it in
     /// about five seconds). Each time Value reaches 100 from below, OnCompleteMethods is invoked
-    /// once. FillerSize (0..1) is the shown fill: it follows Value and SetFillerSize sets it.
+    /// once. The shown fill (m_FillerSize, 0..1) follows Value and SetFillerSize sets it.
     /// </summary>
     public class ProgressBarBehaviour : MonoBehaviour
     {
@@ -40,12 +40,6 @@ namespace ProgressBar
                 m_FillerSize = v / MaxValue;
                 if (reachesFull && OnCompleteMethods != null) OnCompleteMethods.Invoke();
             }
-        }
-
-        /// <summary>Shown fill, 0 (empty) to 1 (full).</summary>
-        public float FillerSize
-        {
-            get { return m_FillerSize; }
         }
 
         public void IncrementValue(float inc)

@@ -3,13 +3,9 @@ using UnityEngine;
 
 public class iTween
 {
-    /// <summary>Ease names a path can carry (PathData.type); nothing here reads them.</summary>
+    /// <summary>Type of the ease a path can carry (PathData.type); no ease value is named or read.</summary>
     public enum EaseType
     {
-        linear,
-        easeInQuad,
-        easeOutQuad,
-        easeInOutQuad
     }
 
     /// <summary>Shakes the object's localPosition randomly within amount for time seconds, then puts it back.</summary>

@@ -5,7 +5,6 @@ namespace UnityEngine
     public enum AudioVelocityUpdateMode
     {
         Auto = 0,
-        Fixed = 1,
         Dynamic = 2,
     }
 
@@ -19,9 +18,6 @@ namespace UnityEngine
     public enum AudioSourceCurveType
     {
         CustomRolloff = 0,
-        SpatialBlend = 1,
-        ReverbZoneMix = 2,
-        Spread = 3,
     }
 
     public class AudioSource : Behaviour
@@ -31,7 +27,6 @@ namespace UnityEngine
         public bool mute;
         public bool loop;
         public float pitch = 1f;
-        public bool playOnAwake = true;
         public float spatialBlend;
         public float minDistance = 1f;
         public float maxDistance = 500f;

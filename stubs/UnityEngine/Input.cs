@@ -35,11 +35,6 @@ namespace UnityEngine
             s_Axes[axisName] = value;
         }
 
-        public static void SetMousePosition(Vector3 position)
-        {
-            s_MousePosition = position;
-        }
-
         // Start of a frame: a key counts as "down" in the first frame it is held.
         internal static void NewFrame()
         {

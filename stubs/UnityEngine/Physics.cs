@@ -159,7 +159,6 @@ namespace UnityEngine
         public Vector3 point { get { return m_Point; } }
         public Vector3 normal { get { return m_Normal; } }
         public float distance { get { return m_Distance; } }
-        public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return ReferenceEquals(m_Collider, null) ? null : m_Collider.transform; } }
     }
 

@@ -37,13 +37,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            Load();
-            float v;
-            return s_Floats.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
         public static void SetFloat(string key, float value)
         {
             Load();
@@ -57,29 +50,6 @@ namespace UnityEngine
             Load();
             string v;
             return s_Strings.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Load();
-            RemoveKey(key);
-            s_Strings[key] = value ?? string.Empty;
-            Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            Load();
-            return s_Ints.ContainsKey(key) || s_Floats.ContainsKey(key) || s_Strings.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            s_Ints.Clear();
-            s_Floats.Clear();
-            s_Strings.Clear();
-            Save();
         }
 
         /// <summary>Writes the values to FilePath.</summary>

@@ -4,7 +4,6 @@ namespace UnityEngine.Playables
 {
     public enum PlayState
     {
-        Paused = 0,
         Playing = 1,
     }
 }
