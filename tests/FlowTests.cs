@@ -144,9 +144,7 @@ public class FlowTests
     [Fact]
     public void J4_LevelSelectShowsRecordsAndJumpsToAnUnlockedLevel()
     {
-        string save = Game.NewSave();
-        Game.Reset(save);
-        PlayerPrefs.SetInt("PassLevel", 2);
+        string save = Game.SaveWithPassLevel(2);
         PlayerPrefs.SetInt("CurrentLevel1", 120);
         Game.Start(save, "wait 2", "look SelectLevel", "wait 6.5");
         Assert.Equal("PanelLevel", Panels());
@@ -165,9 +163,7 @@ public class FlowTests
     [Fact]
     public void J12_TheLastLevelHidesContinue()
     {
-        string save = Game.NewSave();
-        Game.Reset(save);
-        PlayerPrefs.SetInt("PassLevel", 3);
+        string save = Game.SaveWithPassLevel(3);
         Game.Start(save, "wait 2", "look SelectLevel", "wait 6.5", "look Cell3/UnLock", "wait 1.2", "wait 9", "click", "wait 8", "fight 40");
         Assert.Equal("space_05", Application.loadedLevelName);
         Assert.Equal("PanelVictory", Panels());

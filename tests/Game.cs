@@ -25,6 +25,15 @@ public static class Game
         return dir;
     }
 
+    /// <summary>A save in which levels up to passLevel are unlocked.</summary>
+    public static string SaveWithPassLevel(int passLevel)
+    {
+        string save = NewSave();
+        Reset(save);
+        PlayerPrefs.SetInt("PassLevel", passLevel);
+        return save;
+    }
+
     /// <summary>Resets the engine and the game's statics; saved progress lives in saveDir.</summary>
     public static void Reset(string saveDir = null)
     {

@@ -57,9 +57,7 @@ public class MenuTests
     [Fact]
     public void J2_SelectLevelOpensTheLevelMenuAndReturnGoesBack()
     {
-        string save = Game.NewSave();
-        Game.Reset(save);
-        PlayerPrefs.SetInt("PassLevel", 1);
+        string save = Game.SaveWithPassLevel(1);
         Game.Start(save, "wait 2");
         Assert.True(Game.Find("SelectLevel") != null);
         Game.Run("look SelectLevel", "wait 6");
