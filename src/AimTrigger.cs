@@ -36,7 +36,7 @@ public class AimTrigger : MonoBehaviour {
         {
             enemy = null;
         }
-        if (lEnemies.Count > 0)
+        if (enemy == null && lEnemies.Count > 0)
         {
             enemy = lEnemies[0];
         }

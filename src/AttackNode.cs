@@ -73,7 +73,7 @@ public class AttackNode : MonoBehaviour
 
         isfore = true;
         int rate = UnityEngine.Random.Range(0, 100);
-        if (rate <= data.hurtRate * 100)
+        if (rate < data.hurtRate * 100)
         {
             AttackPlayer();
         }
@@ -117,7 +117,7 @@ public class AttackNode : MonoBehaviour
         {
             bullet.transform.position = firePos;
             bullet.gameObject.SetActive(true);
-            bullet.direction = dir * 4f;
+            bullet.direction = dir * 10f;
             bullet.lookatPos = aimPoint;
             bullet.StartAttack();
         }

@@ -178,11 +178,13 @@ public class AudioPrefab : MonoBehaviour
                 currentVolume = volum + dis  * per;
 				if (currentVolume >= toVolume) {
 					isChangeByTime = false;
+					volum = toVolume;
 				}
 			} else if (tempVolume < 0) {
                 currentVolume = volum-dis * per;
 				if (currentVolume <= toVolume) {
 					isChangeByTime = false;
+					volum = toVolume;
 					if (toVolume == 0) {
 						DestroyMySelf ();
 

@@ -62,7 +62,7 @@ public class CommonPlane : EnemyPlane
             if(dis <= item.attackRange)
             {
                 int changce = Random.Range(0, 100);
-                if(changce <= item.attackChance * 100)
+                if(changce < item.attackChance * 100)
                 {
                     AttackPlayer();
                 }
@@ -203,7 +203,7 @@ public class CommonPlane : EnemyPlane
             //已经存在了
             bullet.transform.position = firePos;
             bullet.gameObject.SetActive(true);
-            bullet.direction = direction*4f;
+            bullet.direction = direction*10f;
             bullet.lookatPos = target;
             bullet.StartAttack();
         }

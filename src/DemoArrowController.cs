@@ -109,13 +109,13 @@ public class DemoArrowController : MonoBehaviour
     {
         Vector3 dir = gob.transform.position - Camera.main.transform.position;
         float angle = Vector3.Angle(dir, Camera.main.transform.forward);
-        if (angle < Camera.main.fieldOfView)
+        if (angle < Camera.main.fieldOfView / 2)
             return true;
 
         float angle2 = Vector3.Dot(Camera.main.transform.forward,dir.normalized);
 
         if(angle2 < 0){
-            return true;
+            return false;
         }
         return false;
 

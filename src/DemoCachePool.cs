@@ -132,6 +132,7 @@ public class DemoCachePool : MonoBehaviour
             if (available[i] == null || !available[i].transform.parent.Equals(transform))
             {
                 available.RemoveAt(i);
+                i--;
             }
             else if (available[i].name == name)
             {

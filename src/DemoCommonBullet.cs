@@ -48,6 +48,7 @@ using UnityEngine;
         {
             updateActionList.Clear();
             moveAction = null;
+            CancelInvoke("Hurt");
         }
 
 
@@ -86,9 +87,10 @@ using UnityEngine;
             }
         }
 
-        void OnTriggerExit()
+        void OnTriggerExit(Collider other)
         {
-            CancelInvoke("Hurt");
+            if (other.GetComponent<SelfAttackedTrigger>() != null)
+                CancelInvoke("Hurt");
         }
 
         public override void Hurt()

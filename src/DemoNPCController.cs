@@ -75,7 +75,7 @@ public class DemoNPCController : MonoBehaviour
                     break;
                 case SpawnGroupItem.SpawnType.DelaySinceStart:
                     List<SpawnBranchItem> spawnbranchItems = ReadBranchInGroup(ref groupItem);
-                    float spawnTime = TimerManagerTest.time + groupItem.spawnDelay;
+                    float spawnTime = groupItem.spawnDelay;
                     for (int j = 0; j < spawnbranchItems.Count; j++)
                         TimerManagerTest.Register(spawnTime, instance.Spawn, spawnbranchItems[j]);
                     break;
@@ -131,7 +131,7 @@ public class DemoNPCController : MonoBehaviour
         {
             SpawnGroupItem groupItem = delaySpawnList.Dequeue();
             List<SpawnBranchItem> branchItems = ReadBranchInGroup(ref groupItem);
-            float spawnTime = TimerManagerTest.time + groupItem.spawnDelay;
+            float spawnTime = groupItem.spawnDelay;
             for (int i = 0; i < branchItems.Count; i++)
                 TimerManagerTest.Register(spawnTime, instance.Spawn, branchItems[i]);
         }
@@ -190,7 +190,7 @@ public class DemoNPCController : MonoBehaviour
 
             for (int i = 1; i < number; i++)
             {
-                float spawnTime = TimerManagerTest.time + interval * i;
+                float spawnTime = interval * i;
                 TimerManagerTest.Register(spawnTime, instance.Spawn, item);
             }
         }
@@ -316,7 +316,8 @@ public class DemoNPCController : MonoBehaviour
         isClearing = true;
         for (int i = 0; i < explosionList.Count; i++)
         {
-            Destroy(explosionList[i]);
+            Destroy(explosionList[i].gameObject);
         }
+        explosionList.Clear();
     }
 }

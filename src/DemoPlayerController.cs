@@ -225,7 +225,7 @@ public class DemoPlayerController : MonoBehaviour
         //重置炮口位置
         for (int i = 0; i < FIRPOINT_NUM; i++)
         {
-            firePoints[i].transform.parent.transform.rotation = Quaternion.identity;
+            firePoints[i].transform.parent.transform.localRotation = rawFirePointRotation[i];
 
         }
         JiaoXueGob.SetActive(true);

@@ -126,7 +126,7 @@ public class DemoPlayerMissile : MonoBehaviour
     {
         if (updateActionList != null && updateActionList.Count > 0)
         {
-            updateActionList.ForEach(item => {
+            new List<Action>(updateActionList).ForEach(item => {
                 item();
             });
         }

@@ -92,7 +92,7 @@ public class DistortionLog : EnemyPlane
             CheckByDistance();
         }
 
-        if (order == 1 && customModels != null && customModels.Length > 0 &&  customModels[currentTrigger].triggerType == 1)
+        if (order == 1 && currentTrigger != -1 && customModels != null && customModels.Length > 0 &&  customModels[currentTrigger].triggerType == 1)
         {
             CheckByDistance();
         }
@@ -184,7 +184,7 @@ public class DistortionLog : EnemyPlane
         {
             if (currentTrigger >= birthModels.Length - 1)
             {
-                if (customModels == null)
+                if (customModels == null || customModels.Length == 0)
                 {
                     this.currentTrigger = -1;
                 }
@@ -212,7 +212,7 @@ public class DistortionLog : EnemyPlane
             return;
         }
 
-        if (order == 0 && birthModels[currentTrigger].triggerType == 2 && birthModels[currentTrigger].triggerParam >= _percent)
+        if (order == 0 && birthModels != null && birthModels.Length > 0 && birthModels[currentTrigger].triggerType == 2 && birthModels[currentTrigger].triggerParam >= _percent)
         {
             FireData[] temp = birthModels[currentTrigger].fireData;
             if (birthModels[currentTrigger].isDistortion == 1)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -42,7 +43,7 @@ public class DrawLine_Itween : MonoBehaviour {
 	/// </summary>
 	private void OutputPoints()
 	{
-		// Format is "count:N:" followed by "x,y,z;" per point, with floats in current-culture
+		// Format is "count:N:" followed by "x,y,z;" per point, with floats in invariant-culture
 		// formatting.
 		if (points!=null && points.Length>0) {
 
@@ -51,7 +52,7 @@ public class DrawLine_Itween : MonoBehaviour {
 			str += "count:" + points.Length+":";
 
 			for (int i=0;i<points.Length;i++) {
-				str+=	points[i].position.x+","+points[i].position.y+","+points[i].position.z+";";
+				str+=	points[i].position.x.ToString(CultureInfo.InvariantCulture)+","+points[i].position.y.ToString(CultureInfo.InvariantCulture)+","+points[i].position.z.ToString(CultureInfo.InvariantCulture)+";";
 			}
 
 			Write(str);

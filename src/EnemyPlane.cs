@@ -33,7 +33,7 @@ public class EnemyPlane : BeAttackedGameObject
         {
             index = i;
             totalWeight += dropItem.chanceList[i].weight;
-            if(random <= totalWeight)
+            if(random < totalWeight)
             {
                 //随机中了
                 break;
@@ -90,7 +90,7 @@ public class EnemyPlane : BeAttackedGameObject
         float randomDis = Random.Range(floatingDis / 2f, floatingDis);
         float randomAngle = Random.Range(-50, 50);
         Quaternion quat = Quaternion.Euler(Camera.main.transform.rotation.eulerAngles.x, Camera.main.transform.rotation.eulerAngles.y + randomAngle, Camera.main.transform.rotation.eulerAngles.z);
-        Vector3 target = Camera.main.transform.position + quat * Camera.main.transform.forward * randomDis;
+        Vector3 target = Camera.main.transform.position + quat * Vector3.forward * randomDis;
         return target;
     }
 }

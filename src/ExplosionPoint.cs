@@ -125,6 +125,7 @@ public class ExplosionPoint:MonoBehaviour
                    plane.CacheSelf();
                }
               inArrayList.RemoveAt(i);
+              i--;
             }
         }
 

@@ -83,7 +83,7 @@ public class Fight : BaseState {
 
 	private void Move(object param){
 		DemoPlayerController.instance.CrossHairState(true);
-		TimerManagerTest.Register(delayTime + TimerManagerTest.time, StartFire, null);
+		TimerManagerTest.Register(delayTime, StartFire, null);
 		GlobalVariable.yunshiEffect.gameObject.SetActive(true);
 		GlobalVariable.yunshiEffect.Play();
 		

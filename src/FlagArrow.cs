@@ -35,7 +35,7 @@ public class FlagArrow : MonoBehaviour
         Vector3 faceDirection = (target.transform.position - Camera.main.transform.position).normalized;
         float faceDis = dis / Mathf.Cos(angle * Mathf.PI / 180f);
         Vector3 facePoint = Camera.main.transform.position + faceDis * faceDirection;
-        Vector3 offsetDir = (facePoint - centerPos).normalized;
+        Vector3 offsetDir = (facePoint - centerPos).normalized * Mathf.Sign(faceDis);
 
         Vector3 realPos = centerPos+ offsetDir * radiu;
         transform.position = realPos;

@@ -142,7 +142,7 @@ public class GlobalConfig {
 	}
 	static public void SaveDataToLocal(string cacheStr) {
 		string root =  PathKit.GetStreamingAssetsPath("data");
-		FileStream stream = new FileStream(root, FileMode.OpenOrCreate, FileAccess.Write);
+		FileStream stream = new FileStream(root, FileMode.Create, FileAccess.Write);
 		StreamWriter wr = new StreamWriter(stream);
 		wr.Flush();
 		wr.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -152,11 +152,11 @@ public class GlobalConfig {
 
 	static public void LoadDataFromLocal() {
 		try {
-			if (!File.Exists(path))
+			if (!File.Exists(PathKit.GetStreamingAssetsPath("data")))
 			{
 				return;
 			}
-			FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read);
+			FileStream stream = new FileStream(PathKit.GetStreamingAssetsPath("data"), FileMode.OpenOrCreate, FileAccess.Read);
 			byte[]dataBytes = new byte[stream.Length];
 			stream.Read(dataBytes, 0, dataBytes.Length);
 			stream.Close();

@@ -80,7 +80,7 @@ public class GlobalVariable
         gob.transform.localPosition = new Vector3(0f,0f,1f);
 
         UIScreenLoad scleenLoad = gob.GetComponent<UIScreenLoad>();
-        scleenLoad.duration = 2f;
+        scleenLoad.duration = duration;
         scleenLoad.transparencyToBlack = isPositive;
         scleenLoad.action = callback;
 

@@ -74,7 +74,7 @@ public class HangMuAttackedTrigger : MonoBehaviour
             BaoZha01 = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01_big_02"));
             BaoZha01.transform.parent = null;
             BaoZha01.transform.position = baozhaPoint1.transform.position;
-            BaoZha01.name = "FX_baozha_01_big_01";
+            BaoZha01.name = "FX_baozha_01_big_02";
             BaoZha01.AddComponent<CachObj>().time = 4f;
         }
     }
@@ -95,7 +95,7 @@ public class HangMuAttackedTrigger : MonoBehaviour
             BaoZha01 = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01_big_01"));
             BaoZha01.transform.parent = null;
             BaoZha01.transform.position = baozhaPoint2.transform.position;
-            BaoZha01.name = "FX_baozha_01_big_02";
+            BaoZha01.name = "FX_baozha_01_big_01";
             BaoZha01.AddComponent<CachObj>().time = 4f;
         }
     }
@@ -116,7 +116,7 @@ public class HangMuAttackedTrigger : MonoBehaviour
             BaoZha01 = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01_big_02"));
             BaoZha01.transform.parent = null;
             BaoZha01.transform.position = baozhaPoint3.transform.position;
-            BaoZha01.name = "FX_baozha_01_big_01";
+            BaoZha01.name = "FX_baozha_01_big_02";
             BaoZha01.AddComponent<CachObj>().time = 4f;
         }
     }

@@ -72,7 +72,7 @@ public class MExplosion : MonoBehaviour
             {
                 for (int i = path.speedList.Count - 1; i >= 0; i--)
                 {
-                    this.path.speedList[i].speed = path.speedList[i];
+                    this.path.speedList[path.speedList.Count - 1 - i].speed = path.speedList[i];
                 }
             }
         }

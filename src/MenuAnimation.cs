@@ -77,5 +77,6 @@ public class MenuAnimation : MonoBehaviour
 			yield return null;  // just return out for 1 frame, continue on next loop start
 			t += Time.unscaledDeltaTime / inTime;  // approx +1 after time passes
 		}
+		_transform.localRotation = toAngle;
 	}
 } 

@@ -76,7 +76,7 @@ public class MenuLevel : Menu
                  var record = PlayerPrefs.GetInt("CurrentLevel" + (data._id));
                  if (PlayerPrefs.GetInt("PassLevel") > data._id)
                  {
-                     scoreText.text = "<color=#00EE00>"+record+"</color>" + "<color=#E3FFF]>/" + targetscore + "</color>";
+                     scoreText.text = "<color=#00EE00>"+record+"</color>" + "<color=#E3FFFF>/" + targetscore + "</color>";
                  }
                  else
                  {
@@ -84,7 +84,7 @@ public class MenuLevel : Menu
                      {
                          record = 0;
                      }
-                     scoreText.text = "<color=#FF2626>" + record + "</color>" + "<color=#E3FFF]>/" + targetscore + "</color>";
+                     scoreText.text = "<color=#FF2626>" + record + "</color>" + "<color=#E3FFFF>/" + targetscore + "</color>";
                  }
                  ScoreSum += record;
              }

@@ -117,7 +117,7 @@ public class MenuManager : MonoBehaviour {
         _nextMenu = 3;
         if (_nextMenu < _menus.Length)
         {
-			if(_anim!=null)
+			if(_anim!=null&&_anim.enabled)
 				_anim.RotateAnimation(true);
             StartCoroutine(ToggleMenu());
         }
@@ -128,7 +128,7 @@ public class MenuManager : MonoBehaviour {
         _nextMenu = _currentMenu + 1;
         if (_nextMenu < _menus.Length)
         {
-			if(_anim!=null)
+			if(_anim!=null&&_anim.enabled)
 				_anim.RotateAnimation(true);
             StartCoroutine(ToggleMenu());
         }
@@ -139,7 +139,7 @@ public class MenuManager : MonoBehaviour {
 		
 		if(_nextMenu>=0)
 		{
-			if(_anim!=null)
+			if(_anim!=null&&_anim.enabled)
 				_anim.RotateMainMune(ischeck);
 			StartCoroutine(ToggleMenu());
 		}
@@ -151,7 +151,7 @@ public class MenuManager : MonoBehaviour {
         _nextMenu = _currentMenu - 1;
         if (_nextMenu >= 0)
         {
-			if(_anim!=null)
+			if(_anim!=null&&_anim.enabled)
 				_anim.RotateAnimation(false);
             StartCoroutine(ToggleMenu());
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
     public class MoveForwardBullet : DemoBullet
     {
-        public float speed;
+        public float speed = 50;
         public float freshTime;
         public int hurt;
         private float time = 0;
@@ -15,6 +15,7 @@ using UnityEngine;
 
         private void OnDisable()
         {
+            CancelInvoke("Hurt");
         }
 
 
@@ -26,7 +27,7 @@ using UnityEngine;
         void Update()
         {
             time += Time.deltaTime;
-            transform.Translate(transform.forward * Time.deltaTime * 50, Space.World);
+            transform.Translate(transform.forward * Time.deltaTime * speed, Space.World);
             if (time >= leftCycle)
             {
                 CacheObj();
@@ -48,9 +49,10 @@ using UnityEngine;
             }
         }
 
-        void OnTriggerExit()
+        void OnTriggerExit(Collider other)
         {
-            CancelInvoke("Hurt");
+            if (other.GetComponent<SelfAttackedTrigger>() != null)
+                CancelInvoke("Hurt");
         }
 
         public override void Hurt()

@@ -71,7 +71,7 @@ public class MyNPCController:MonoBehaviour
 				break;
 			case SpawnGroupItem.SpawnType.DelaySinceStart:
                     List<SpawnBranchItem> branchList = ReadBranchInGroup(ref groupItem);
-                    float TTime = TimerManagerTest.time + groupItem.spawnDelay;
+                    float TTime = groupItem.spawnDelay;
                     for (int j = 0; j < branchList.Count; j++)
                     {
                         TimerManagerTest.Register(TTime, Spawn, branchList[j]);

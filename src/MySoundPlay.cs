@@ -87,7 +87,7 @@ public class MySoundPlay : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        if(other.gameObject.tag=="Player")
+        if(other.gameObject.tag=="Player" && trigger == Trigger.OnTrigerIn)
         {
             PlayEffect();
         }

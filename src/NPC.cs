@@ -43,7 +43,7 @@ public class NPC : MonoBehaviour
     {
         if (updateList != null && updateList.Count > 0)
         {
-            updateList.ForEach(item => {
+            new List<Action>(updateList).ForEach(item => {
                 item();
             });
         }

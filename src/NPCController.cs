@@ -157,7 +157,7 @@ public class NPCController : MonoBehaviour
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            if (Vector3.Distance(transform.GetChild(i).position, self.position) <= 0.5f)
+            if (Vector3.Distance(transform.GetChild(i).position, self.position) <= r)
             {
                 lst.Add(transform.GetChild(i));
             }

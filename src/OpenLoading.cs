@@ -30,10 +30,10 @@ public class OpenLoading : MonoBehaviour {
         // Seconds before the bar is forced full and tapping to continue is allowed.
         loadui.TargetTimes = 5;
 
-        GameObject screenLoadObj = DemoPlayer.Instance.transform.Ficd<Transform>("UIScreenLoad").gameObject;
+        Transform screenLoadObj = DemoPlayer.Instance.Ficd<Transform>("UIScreenLoad");
         if (screenLoadObj != null)
         {
-            Object.Destroy(screenLoadObj);
+            Object.Destroy(screenLoadObj.gameObject);
         }
     }
 

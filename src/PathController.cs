@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using DG.Tweening;
 
 public class PathController : MonoBehaviour {
@@ -33,9 +34,10 @@ public class PathController : MonoBehaviour {
 
     public Transform[] GetPathByActive()
     {
-        Transform[] listT = transform.GetComponentsInChildren<Transform>(true);
-        
-        int rad = Random.Range(0, listT.Length);
+        List<Transform> listT = new List<Transform>();
+        for (int i = 0; i < transform.childCount; i++)
+            if (transform.GetChild(i).gameObject.activeSelf) listT.Add(transform.GetChild(i));
+        int rad = Random.Range(0, listT.Count);
         Transform t = listT[rad];
         Transform[] rs = new Transform[t.childCount];
         for (int i = 0; i < t.childCount; i++)

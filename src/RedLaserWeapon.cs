@@ -32,7 +32,7 @@ public class RedLaserWeapon : BaseWeapon
                 weaponData.transform.parent = DemoPlayerController.instance.firePoints[i];
 
                 weaponData.transform.localPosition = Vector3.zero;
-                weaponData.transform.rotation = Quaternion.identity;
+                weaponData.transform.localRotation = Quaternion.identity;
                 WeaponBeam beam = weaponData.GetComponent<WeaponBeam>();
                 if (beam == null)
                 {

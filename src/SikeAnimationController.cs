@@ -33,7 +33,7 @@ public class SikeAnimationController :MonoBehaviour
             length = clip.length;
         }
 
-        sikeAnimation[name].speed = 1;
+        if (clip != null) sikeAnimation[name].speed = 1;
         sikeAnimation.CrossFade(name, time);
         endName = name;
         return length;

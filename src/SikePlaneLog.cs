@@ -72,7 +72,7 @@ public class SikePlaneLog : EnemyPlane {
             }
 
         }
-        if (order == 1 && customModels != null && customModels.Length > 0)
+        if (order == 1 && currentTrigger != -1 && customModels != null && customModels.Length > 0)
         {
             if (customModels[currentTrigger].triggerType == 1)
             {
@@ -186,7 +186,7 @@ public class SikePlaneLog : EnemyPlane {
 
             if (currentTrigger >= birthModels.Length - 1)
             {
-                if (customModels == null)
+                if (customModels == null || customModels.Length == 0)
                 {
                     currentTrigger = -1;
                     return;
@@ -211,7 +211,7 @@ public class SikePlaneLog : EnemyPlane {
         {
             return;
         }
-        if (order == 0 && birthModels[currentTrigger].triggerType == 2)
+        if (order == 0 && birthModels != null && birthModels.Length > 0 && birthModels[currentTrigger].triggerType == 2)
         {
             if (birthModels[currentTrigger].triggerParam >= _percent)
             {

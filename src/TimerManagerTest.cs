@@ -36,6 +36,7 @@ public class TimerManagerTest {
 	}
 	
 	public static void Register(float delayTime, EventItem.Func callback, object param){
+		delayTime += UnityEngine.Time.time;
 		if(!timerList.ContainsKey(delayTime)){
 			timerList[delayTime] = new List<EventItem>();
 		}

@@ -318,7 +318,7 @@ public class AudioManager : MonoBehaviour {
 		else
 			ap2.gameObject.SetActive(true);
 		
-		ap2.audioType = AudioType.SOUND;
+		ap2.audioType = type;
 		ap2.clip = audioClip;
 		ap2.isMute = type==AudioType.MUSIC?isMuteMusic:isMuteSound;
 		ap2.loop =loop;

@@ -32,8 +32,8 @@ public class UILoading : Menu {
     }
     IEnumerator loadScene(){
         async = Application.LoadLevelAsync(sceneName);
-        // Hold activation so the new scene waits for the tap; until OnclickSkipBtn allows it, the
-        // operation never completes.
+        // Hold activation so the new scene waits for the tap or the end of the countdown; until
+        // OnclickSkipBtn allows it, the operation never completes.
         async.allowSceneActivation = false;
         yield return async;
     }
@@ -74,6 +74,9 @@ public class UILoading : Menu {
             // Truncated, so 9.7 seconds left shows "9S".
             WaitText.text = (int)WaitTime + "S";
             WaitTime -= Time.deltaTime;
+            if (WaitTime <= 0) {
+                OnclickSkipBtn();
+            }
        }else {
             // Integer Range(1,20) gives 1 to 19, so only 7 and 14 move the bar; 14 at 0.02 s adds
             // 0.028.

@@ -96,6 +96,7 @@ public class VREventListener :MonoBehaviour, IPointerEnterHandler, IPointerExitH
         {
             AudioManager.Instance.PlayAudio(removeAudio, AudioType.SOUND);
             DoPlay = false;
+            Duration = 0;
         }
     }
 

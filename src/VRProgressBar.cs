@@ -157,6 +157,7 @@ public class VRProgressBar : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
             AudioManager.Instance.PlayAudio(removeAudio, AudioType.SOUND , null, false, 1.0f, false);
             // The pending press sound is cancelled only when removeAudio is assigned.
             DoPlay = false;
+            times = 0.0f;
         }
     }
 

@@ -188,7 +188,10 @@ public class BehaviourTests
         var draw = line.AddComponent<DrawLine_Itween>();
         Frames(1);
         draw.isOutput = true;
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         Frames(1);
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         Environment.CurrentDirectory = cwd;
         Assert.Equal(("count:2:1,2,3;4,5.5,6;", false), (File.ReadAllText(Directory.GetFiles(Application.dataPath, "*ak.txt").Single()), draw.isOutput));
     }

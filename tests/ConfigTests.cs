@@ -122,4 +122,14 @@ public class ConfigTests
         var scenes = GlobalConfig._SceneData;
         Assert.Equal((1, "space_03", null), (scenes.GetItemByName("space_02")._id, scenes.GetNextItemByName("space_02").scenePrefab, scenes.GetNextItemByName("space_03")));
     }
+
+    [Fact]
+    public void SavedDataReplacesTheWholeFile()
+    {
+        Game.Reset();
+        System.IO.Directory.CreateDirectory(UnityEngine.Application.streamingAssetsPath);
+        GlobalConfig.SaveDataToLocal("a longer saved record");
+        GlobalConfig.SaveDataToLocal("short");
+        Assert.Equal("short", System.IO.File.ReadAllText(UnityEngine.Application.streamingAssetsPath + "/data"));
+    }
 }

@@ -5,7 +5,7 @@ using Xunit;
 public class FlowTests
 {
     /// <summary>New game from the main menu up to the first fight (level 1 behind the portal).</summary>
-    public static readonly string[] ToFirstFight = { "wait 2", "look Start", "wait 6.5", "wait 10", "click", "wait 10", "fly 3", "wait 6" };
+    public static readonly string[] ToFirstFight = { "wait 2", "look Start", "wait 6.5", "wait 10", "click", "wait 10", "fly 3", "wait 11" };
 
     public static string Panels()
     {
@@ -29,7 +29,7 @@ public class FlowTests
         Assert.Equal("PanelLoading", Panels());
         Game.Run("click", "wait 1");
         Assert.Equal("space_08", Application.loadedLevelName);
-        Game.Run("wait 5");
+        Game.Run("wait 6");
         Assert.Equal("5S", Game.Find("Waittime").GetComponent<UnityEngine.UI.Text>().text);
         Game.Run("click", "wait 2.5");
         Assert.Equal("space_01", Application.loadedLevelName);
@@ -43,6 +43,13 @@ public class FlowTests
         Assert.True(Played("Sounds/SpaceShip_Powerup"));
         Game.Run("wait 5");
         Assert.True(Played("Sounds/Space01"));
+        Game.NoScriptErrors();
+
+        // the loading scene also opens with no fade on the way in
+        Game.Start(null, "wait 2");
+        GlobalVariable.SceneName = "space_02";
+        Game.Run("load space_08", "wait 1");
+        Assert.Equal("PanelLoading", Panels());
         Game.NoScriptErrors();
     }
 
@@ -68,7 +75,7 @@ public class FlowTests
         Assert.Contains(EngineLoop.FindComponents<CommonPlane>(), p => p.gameObject.activeInHierarchy);
         Assert.Contains(EngineLoop.FindComponents<CameraPathAnimator>(), a => a.isPlaying);
         Assert.False(DemoPlayerController.instance.isAttack);
-        Game.Run("fight 2");
+        Game.Run("fight 6");
         Assert.True(DemoPlayerController.instance.isAttack);
         Vector3 gun = DemoPlayerController.instance.tweenPos[0].transform.localPosition;
         Game.Run("fight 0.04");
@@ -86,6 +93,7 @@ public class FlowTests
         Game.Start(null, ToFirstFight);
         Game.Run("fight 20");
         Assert.Equal("PanelVictory", Panels());
+        Assert.Equal("<color=#00EE00>" + GlobalVariable.score + "</color><color=#E3FFFF>/100</color>", Game.Find("PanelVictory(Clone)/Score").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(2, PlayerPrefs.GetInt("PassLevel"));
         Assert.Equal(GlobalVariable.score, PlayerPrefs.GetInt("CurrentLevel1"));
         Assert.True(Game.Find("Continue") != null);
@@ -102,6 +110,7 @@ public class FlowTests
         Game.Start(null, ToFirstFight);
         Game.Run("look MenuPivot", "wait 40");
         Assert.Equal("PanelDefeat", Panels());
+        Assert.Equal("<color=#FF2626>" + GlobalVariable.score + "</color><color=#E3FFFF>/100</color>", Game.Find("PanelDefeat(Clone)/Score").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(1, PlayerPrefs.GetInt("PassLevel"));
         Game.Run("look DefeatRestart", "wait 6.5", "wait 4");
         Assert.Equal("space_08", Application.loadedLevelName);
@@ -148,8 +157,8 @@ public class FlowTests
         PlayerPrefs.SetInt("CurrentLevel1", 120);
         Game.Start(save, "wait 2", "look SelectLevel", "wait 6.5");
         Assert.Equal("PanelLevel", Panels());
-        Assert.Equal("<color=#00EE00>120</color><color=#E3FFF]>/100</color>", Game.Find("Cell1/UnLock/score").GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal("<color=#FF2626>0</color><color=#E3FFF]>/150</color>", Game.Find("Cell2/UnLock/score").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("<color=#00EE00>120</color><color=#E3FFFF>/100</color>", Game.Find("Cell1/UnLock/score").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("<color=#FF2626>0</color><color=#E3FFFF>/150</color>", Game.Find("Cell2/UnLock/score").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Null(Game.Find("Cell3/UnLock"));
         Assert.Equal("120", Game.Find("PanelLevel(Clone)/Score").GetComponent<UnityEngine.UI.Text>().text);
         Game.Run("look Cell2/UnLock", "wait 1.2", "wait 4");

@@ -32,6 +32,42 @@ public class NpcTests
     }
 
     [Fact]
+    public void J17_AimTargetStaysWhileInside_ShellsHitWithinTheirRadius_PathsComeFromActiveOnes()
+    {
+        Game.Reset();
+        var aim = new GameObject("Aim").AddComponent<AimTrigger>();
+        Collider Plane(string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<NPC>().enabled = false;
+            return go.AddComponent<SphereCollider>();
+        }
+        Collider left = Plane("left"), target = Plane("target"), other = Plane("other");
+        aim.OnTriggerEnter(left);
+        Object.Destroy(left.gameObject);   // gone with an earlier scene without leaving the zone
+        EngineLoop.Step(0.02f);
+        aim.OnTriggerEnter(target);
+        aim.OnTriggerEnter(other);
+        aim.OnTriggerExit(other);
+        Assert.Same(target.GetComponent<NPC>(), AimTrigger.enemy);
+
+        Game.Start(null, ToNpcFight);
+        Transform npc = NPCController.instance.transform.GetChild(0);
+        var shell = new GameObject("Shell").transform;
+        shell.position = npc.position + new Vector3(1.5f, 0, 0);
+        Assert.Contains(npc, NPCController.instance.GetAllNpcByRadius(shell, 2));
+
+        var paths = PathController.instance.transform;
+        paths.Find("Path_02").gameObject.SetActive(false);
+        for (int i = 0; i < 10; i++)
+        {
+            Transform[] points = PathController.instance.GetPathByActive();
+            Assert.True(points.Length > 0 && points.All(p => p.parent.parent == paths && p.parent.gameObject.activeSelf));
+        }
+        Game.NoScriptErrors();
+    }
+
+    [Fact]
     public void J16_CarriersLoseBloodPerHitAndExplodeAtZero()
     {
         Game.Start(null, ToNpcFight.Take(4).ToArray());

@@ -22,6 +22,9 @@ public class RuleTests
         WeaponController.ChangeaWeapon(WeaponType.LaserGun);
         WeaponController.ChangeaWeapon(WeaponType.LaserGun);
         Assert.Equal(3001, Player.weapon.weaponItem._id);
+        Player.firePoints[0].parent.rotation = Quaternion.Euler(0, 30, 0);
+        Player.weapon.Attack();
+        Assert.True(Vector3.Angle(Player.firePoints[0].forward, Player.firePoints[0].GetComponentsInChildren<WeaponBeam>(true)[0].transform.forward) < 0.1f);
         Game.Run("wait " + (Player.weapon.weaponItem.continuedTime - 1));
         Assert.Equal(3001, Player.weapon.weaponItem._id);
         Game.Run("wait 2");
@@ -64,6 +67,74 @@ public class RuleTests
         plane.item.drop = 7;
         plane.JudgeDrop();
         Assert.DoesNotContain(EngineLoop.FindComponents<DropGood>(), g => g.gameObject.activeSelf);
+
+        // a drop comes out in front of the camera wherever it looks
+        Transform head = Camera.main.transform;
+        head.rotation = Quaternion.Euler(0, 90, 0);
+        plane.InstanceDrop(GlobalConfig._DropData.GetItemByID(1).chanceList.First(c => c.id != 0).id);
+        DropGood drop = EngineLoop.FindComponents<DropGood>().Single(g => g.gameObject.activeSelf);
+        Assert.InRange(Vector3.Angle(head.forward, drop.transform.position - head.position), 0, 50.1f);
+    }
+
+    [Fact]
+    public void EnemyForms_NoBirthModels_SpentModels_OneDistanceModel_NeitherThrowNorKeepThePlaneAlive()
+    {
+        Game.Start(null, "wait 2");
+        T Plane<T>(ModelData[] birth, ModelData[] custom) where T : EnemyPlane
+        {
+            var path = new GameObject("Path");
+            path.AddComponent<CameraPathAnimator>();
+            var go = new GameObject("Plane");
+            go.transform.parent = path.transform;
+            path.transform.position = new Vector3(0, 0, 20);
+            go.AddComponent<Animation>();
+            new GameObject("IDEL").AddComponent<Animation>().transform.parent = go.transform;
+            go.SetActive(false);
+            var plane = go.AddComponent<T>();
+            plane.item = GlobalConfig._MonsterData.GetItemByID(1003);
+            dynamic forms = plane;
+            forms.birthModels = birth;
+            forms.customModels = custom;
+            go.SetActive(true);
+            return plane;
+        }
+        ModelData Model(int triggerType, float triggerParam)
+        {
+            return new ModelData { triggerType = triggerType, triggerParam = triggerParam };
+        }
+        foreach (var make in new System.Func<ModelData[], ModelData[], EnemyPlane>[] { Plane<DistortionLog>, Plane<SikePlaneLog> })
+        {
+            EnemyPlane bare = make(new ModelData[0], null);
+            bare.BeHurt(bare.item.blood);
+            Assert.False(bare.gameObject.activeInHierarchy);
+            EnemyPlane spent = make(new[] { Model(2, 1f) }, new ModelData[0]);
+            spent.BeHurt(1);
+            spent.BeHurt(1);
+            make(null, new[] { Model(1, 1000f) });
+            EngineLoop.Step(0.02f);
+        }
+        Game.NoScriptErrors();
+    }
+
+    [Fact]
+    public void Formations_ReversedPathsTakeTheirSpeedsBackwards_ClearEnemyRemovesThePlanes()
+    {
+        Game.Start(null, "wait 2");
+        var path = (PathItem)GlobalConfig._pathData["Path_Sike"];
+        Assert.Equal(1, path.reverse);
+        path.speedList = new List<float> { 5, 10, 20 };
+        var explosion = Object.Instantiate(Resources.Load<GameObject>("Path/Path_Sike")).GetComponent<MExplosion>();
+        explosion.name = "Path_Sike";
+        explosion.path = explosion.GetComponent<CameraPath>();
+        explosion.InitSpeed();
+        Assert.Equal(new float[] { 20, 10, 5 }, explosion.path.speedList.Select(s => s.speed));
+
+        GameObject planes = explosion.gameObject;
+        DemoNPCController.instance.explosionList.Add(explosion);
+        DemoNPCController.instance.ClearEnemy();
+        EngineLoop.Step(0.02f);
+        Assert.True(planes == null);
+        Assert.Empty(DemoNPCController.instance.explosionList);
     }
 
     [Fact]
@@ -73,7 +144,7 @@ public class RuleTests
         var firstSeen = new Dictionary<int, float>();
         float lastMonsterGone = 0;
         string waves = "";
-        for (int i = 0; i < 200 && !firstSeen.ContainsKey(105); i++)
+        for (int i = 0; i < 300 && !firstSeen.ContainsKey(105); i++)
         {
             Game.Run("fight 0.1");
             var live = MyNPCController.instance.explosionList.Concat(MyNPCController.instance.referenceList)

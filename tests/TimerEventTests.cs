@@ -38,10 +38,15 @@ public class TimerEventTests
         Frame(0.25f);
         Frame(1f);
         Assert.Equal(new object[] { "c", "a", "b" }, fired);
-        TimerManagerTest.Register(TimerManagerTest.time + 0.1f, fired.Add, "d");
+        TimerManagerTest.Register(0.5f, fired.Add, "e");
+        Frame(0.25f);
+        Assert.Equal(3, fired.Count);
+        Frame(0.5f);
+        Assert.Equal("e", fired[3]);
+        TimerManagerTest.Register(0.1f, fired.Add, "d");
         TimerManagerTest.Clear();
         Frame(1f);
-        Assert.Equal(3, fired.Count);
+        Assert.Equal(4, fired.Count);
     }
 
     [Fact]
