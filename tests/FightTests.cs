@@ -30,7 +30,11 @@ public class FightTests
         Assert.True(GlobalVariable.blood < 10);
         Assert.Equal(GlobalVariable.blood, Player.bloodGob.Count(b => b.activeSelf));
         // shots fly at one speed, new or taken again from the pool
-        Assert.All(EngineLoop.FindComponents<DemoCommonBullet>().Where(b => b.gameObject.activeSelf), b => Assert.Equal(10f, b.direction.magnitude, 3));
+        for (int i = 0; i < 60; i++)
+        {
+            Game.Run("fight 0.1");
+            Assert.All(EngineLoop.FindComponents<DemoCommonBullet>().Where(b => b.gameObject.activeSelf), b => Assert.Equal(10f, b.direction.magnitude, 3));
+        }
         // a shot pooled while it still touches the ship hurts no more
         var shot = new GameObject("Shot").AddComponent<DemoCommonBullet>();
         shot.freshTime = 0.5f;
