@@ -52,7 +52,7 @@ public class DrawLine_Itween : MonoBehaviour {
 			str += "count:" + points.Length+":";
 
 			for (int i=0;i<points.Length;i++) {
-				str+=	points[i].position.x.ToString(CultureInfo.InvariantCulture)+","+points[i].position.y.ToString(CultureInfo.InvariantCulture)+","+points[i].position.z.ToString(CultureInfo.InvariantCulture)+";";
+				str+=	string.Format(CultureInfo.InvariantCulture, "{0},{1},{2};", points[i].position.x, points[i].position.y, points[i].position.z);
 			}
 
 			Write(str);
