@@ -94,8 +94,8 @@ public static class NpcScene
                 + ", crosshair " + crosshair.x.ToString("F1", CultureInfo.InvariantCulture) + " " + crosshair.y.ToString("F1", CultureInfo.InvariantCulture)
                 + ", planes " + EngineLoop.FindComponents<NPC>().Count(n => n.gameObject.activeInHierarchy)
                 + ", meteorites " + EngineLoop.FindComponents<Meteorite>().Count(m => m.gameObject.activeInHierarchy)
-                + ", flash " + (SFs.Ficd<Transform>(head, "screen_light").gameObject.activeSelf ? "on" : "off")
-                + ", hurt " + (SFs.Ficd<Transform>(head, "self_blood").gameObject.activeSelf ? "on" : "off"));
+                + ", flash " + (SFs.FindInChildren<Transform>(head, "screen_light").gameObject.activeSelf ? "on" : "off")
+                + ", hurt " + (SFs.FindInChildren<Transform>(head, "self_blood").gameObject.activeSelf ? "on" : "off"));
         }
         foreach (MonoBehaviour carrier in EngineLoop.FindComponents<HangMuAttackedTrigger>().Cast<MonoBehaviour>()
             .Concat(EngineLoop.FindComponents<DemoHangMu>()))

@@ -89,7 +89,7 @@ public class AttackNode : MonoBehaviour
     public void AttackPlayer()
     {
         if (firePoint == null) {
-            firePoint = SFs.Ficd<Transform>(parentTom, data.fireNode);
+            firePoint = SFs.FindInChildren<Transform>(parentTom, data.fireNode);
 
         }
 
@@ -133,7 +133,7 @@ public class AttackNode : MonoBehaviour
     public void AttackOther()
     {
         if (firePoint == null) {
-            firePoint = SFs.Ficd<Transform>(parentTom, data.fireNode);
+            firePoint = SFs.FindInChildren<Transform>(parentTom, data.fireNode);
         }
         firePos = Vector3.zero;
         if (firePoint != null) {

@@ -25,9 +25,9 @@ public class DemoHangMu : BeAttackedGameObject
     // Use this for initialization
     void Start()
     {
-        baozhaPoint1 = SFs.Ficd<Transform>(transform, "point_01");
-        baozhaPoint2 = SFs.Ficd<Transform>(transform, "point_02");
-        baozhaPoint3 = SFs.Ficd<Transform>(transform, "point_03");
+        baozhaPoint1 = SFs.FindInChildren<Transform>(transform, "point_01");
+        baozhaPoint2 = SFs.FindInChildren<Transform>(transform, "point_02");
+        baozhaPoint3 = SFs.FindInChildren<Transform>(transform, "point_03");
     }
 
     public void OnTriggerEnter(Collider other)

@@ -274,7 +274,7 @@ public class DemoNPCController : MonoBehaviour
 
     void AddBillboard(NPC npc)
     {
-        Transform fix = SFs.Ficd<Transform>(npc, "fix_pos_pic");
+        Transform fix = SFs.FindInChildren<Transform>(npc, "fix_pos_pic");
         if (fix != null)
         {
             //Destroy Old pic

@@ -15,9 +15,9 @@ public class DemoPlayer : MonoBehaviour
         GameSetting.Setting();
         GlobalVariable.initGame = GetComponent<InitGame>();
         GlobalVariable.OVRCameraGob = gameObject;
-        GlobalVariable.passEffect = SFs.Ficd<Transform>(transform, "fx_chongdong").GetComponent<ParticleSystem>();
-        GlobalVariable.selfGob = SFs.Ficd<Transform>(transform, "Self").gameObject;
-        GlobalVariable.yunshiEffect = SFs.Ficd<Transform>(transform,"FX_yunshi").GetComponent<ParticleSystem>();
+        GlobalVariable.passEffect = SFs.FindInChildren<Transform>(transform, "fx_chongdong").GetComponent<ParticleSystem>();
+        GlobalVariable.selfGob = SFs.FindInChildren<Transform>(transform, "Self").gameObject;
+        GlobalVariable.yunshiEffect = SFs.FindInChildren<Transform>(transform,"FX_yunshi").GetComponent<ParticleSystem>();
         ship_start = GetComponent<Animation>();
         AddState();
     }

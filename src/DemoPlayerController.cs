@@ -85,35 +85,35 @@ public class DemoPlayerController : MonoBehaviour
     {
         instance = this;
 
-        SelfBlood = SFs.Ficd<Renderer>(transform, "self_blood");
-        bodyObj = SFs.Ficd<Transform>(transform, "wurenji_Body_001");
+        SelfBlood = SFs.FindInChildren<Renderer>(transform, "self_blood");
+        bodyObj = SFs.FindInChildren<Transform>(transform, "wurenji_Body_001");
 
-        firePoints[0] = SFs.Ficd<Transform>(transform, "firepoint01");
+        firePoints[0] = SFs.FindInChildren<Transform>(transform, "firepoint01");
         rawFirePointRotation[0] = firePoints[0].parent.localRotation;
-        tweenPos[0] = SFs.Ficd<TweenPosition>(firePoints[0].parent, "wurenji_gan_002_R");
+        tweenPos[0] = SFs.FindInChildren<TweenPosition>(firePoints[0].parent, "wurenji_gan_002_R");
 
-        firePoints[1] = SFs.Ficd<Transform>(transform, "firepoint02");
+        firePoints[1] = SFs.FindInChildren<Transform>(transform, "firepoint02");
         rawFirePointRotation[1] = firePoints[1].parent.localRotation;
-        tweenPos[1] = SFs.Ficd<TweenPosition>(firePoints[1].parent, "wurenji_gan_002_L");
+        tweenPos[1] = SFs.FindInChildren<TweenPosition>(firePoints[1].parent, "wurenji_gan_002_L");
 
-        aimPoint = SFs.Ficd<Transform>(transform, "firepointLookat");
-        var aimPointList = SFs.Ficd<Transform>(transform, "aimPointList");
-        this.bigBaoZha = SFs.Ficd<Transform>(transform, "screen_light_02").gameObject;
-        this.attackTag = SFs.Ficd<Transform>(transform, "ZhunXing").gameObject;
-        var ZhunXing = SFs.Ficd<Transform>(attackTag.transform, "ZhunXing (1)").gameObject;
+        aimPoint = SFs.FindInChildren<Transform>(transform, "firepointLookat");
+        var aimPointList = SFs.FindInChildren<Transform>(transform, "aimPointList");
+        this.bigBaoZha = SFs.FindInChildren<Transform>(transform, "screen_light_02").gameObject;
+        this.attackTag = SFs.FindInChildren<Transform>(transform, "ZhunXing").gameObject;
+        var ZhunXing = SFs.FindInChildren<Transform>(attackTag.transform, "ZhunXing (1)").gameObject;
         this.crossHair = ZhunXing.GetComponent<MeshRenderer>();
-        dialog = SFs.Ficd<UIDialog>(transform, "Dialog");
-        timeText = SFs.Ficd<TextMesh>(transform, "Time");
-        timeSlider = SFs.Ficd<Transform>(transform, "Time_Pro");
-        timeSliderGob = SFs.Ficd<Transform>(transform, "Time_Pro_Gob").gameObject;
-        missileAim = SFs.Ficd<Transform>(transform, "MissileAim").gameObject;
-        tipsText = SFs.Ficd<Text>(transform, "Tips");
-        scoreText = SFs.Ficd<TextMesh>(transform, "SC_number");
-        totalScoreText = SFs.Ficd<TextMesh>(transform, "SC_number_mubiao");
-        countText = SFs.Ficd<TextMesh>(transform, "CO_number");
-        totalCountText = SFs.Ficd<TextMesh>(transform, "CO_number_boshu");
+        dialog = SFs.FindInChildren<UIDialog>(transform, "Dialog");
+        timeText = SFs.FindInChildren<TextMesh>(transform, "Time");
+        timeSlider = SFs.FindInChildren<Transform>(transform, "Time_Pro");
+        timeSliderGob = SFs.FindInChildren<Transform>(transform, "Time_Pro_Gob").gameObject;
+        missileAim = SFs.FindInChildren<Transform>(transform, "MissileAim").gameObject;
+        tipsText = SFs.FindInChildren<Text>(transform, "Tips");
+        scoreText = SFs.FindInChildren<TextMesh>(transform, "SC_number");
+        totalScoreText = SFs.FindInChildren<TextMesh>(transform, "SC_number_mubiao");
+        countText = SFs.FindInChildren<TextMesh>(transform, "CO_number");
+        totalCountText = SFs.FindInChildren<TextMesh>(transform, "CO_number_boshu");
 
-        JiaoXueGob = SFs.Ficd<Transform>(transform, "JiaoXue").gameObject;
+        JiaoXueGob = SFs.FindInChildren<Transform>(transform, "JiaoXue").gameObject;
 
         for (int i = 0; i < aimPointList.childCount; i++)
         {
@@ -123,7 +123,7 @@ public class DemoPlayerController : MonoBehaviour
         timeSliderScale = timeSlider.transform.localScale;
         missileScale = missileAim.transform.localScale;
 
-        var CaoDi = SFs.Ficd<Transform>(this.transform, "DaoDan");
+        var CaoDi = SFs.FindInChildren<Transform>(this.transform, "DaoDan");
         for (int i = 1, count = CaoDi.childCount; i <= count; i++)
         {
             GameObject dd = CaoDi.FindChild(i.ToString()).gameObject;
@@ -131,7 +131,7 @@ public class DemoPlayerController : MonoBehaviour
         }
 
 
-        selfUI = SFs.Ficd<PlayerShowUI>(transform,"Self");
+        selfUI = SFs.FindInChildren<PlayerShowUI>(transform,"Self");
         this.weaponLevel = selfUI.weaponLevel;
         bloodGob = selfUI.bloodGob;
 

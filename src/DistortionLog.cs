@@ -282,7 +282,7 @@ public class DistortionLog : EnemyPlane
                 nodes[fireData[i].parentNode].parentTom = this.transform;
             }
             else {
-                Transform p = SFs.Ficd<Transform>(base.transform, fireData[i].parentNode);
+                Transform p = SFs.FindInChildren<Transform>(base.transform, fireData[i].parentNode);
                 AttackNode node = p.gameObject.AddComponent<AttackNode>();
                 node.data = fireData[i];
                 node.oreder = this.order;

@@ -37,7 +37,7 @@ public class FightUI : MonoBehaviour
         {
             if (_enemyDownLight == null)
             {
-                _enemyDownLight = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "screen_light");
+                _enemyDownLight = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "screen_light");
             }
             return _enemyDownLight;
         }
@@ -54,7 +54,7 @@ public class FightUI : MonoBehaviour
 
     void Start()
     {
-        attackTag = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "ZhunXing").gameObject;
+        attackTag = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "ZhunXing").gameObject;
     }
 
     //射击

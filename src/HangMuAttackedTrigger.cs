@@ -11,9 +11,9 @@ public class HangMuAttackedTrigger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        baozhaPoint1 = SFs.Ficd<Transform>(transform, "point_01");
-        baozhaPoint2 = SFs.Ficd<Transform>(transform, "point_02");
-        baozhaPoint3 = SFs.Ficd<Transform>(transform, "point_03");
+        baozhaPoint1 = SFs.FindInChildren<Transform>(transform, "point_01");
+        baozhaPoint2 = SFs.FindInChildren<Transform>(transform, "point_02");
+        baozhaPoint3 = SFs.FindInChildren<Transform>(transform, "point_03");
 
     }
     public void OnTriggerEnter(Collider other)

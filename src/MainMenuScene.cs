@@ -105,7 +105,7 @@ public class MainMenuScene : MonoBehaviour
             playerGob = GameObject.Instantiate(ResourcesFactory.Instance.GetUIResources("Player1")) as GameObject;
             playerGob.name = "Player";
             playerGob.tag = "Player";
-            MenuPivot = playerGob.transform.Ficd<Transform>("MenuPivot").gameObject;
+            MenuPivot = playerGob.transform.FindInChildren<Transform>("MenuPivot").gameObject;
         }
         else
         {
@@ -118,7 +118,7 @@ public class MainMenuScene : MonoBehaviour
             GlobalVariable.selfGob.transform.rotation = Quaternion.identity;
             
             GlobalVariable.selfGob.SetActive(false);
-            MenuPivot = OVRCameraRigGOb.transform.Ficd<Transform>("MenuPivot").gameObject;
+            MenuPivot = OVRCameraRigGOb.transform.FindInChildren<Transform>("MenuPivot").gameObject;
             MenuPivot.transform.localPosition = new Vector3(0, 0, 11.5f);
             MenuPivot.transform.localRotation = Quaternion.identity;
             TweenPosition t = OVRCameraRigGOb.GetComponent<TweenPosition>();

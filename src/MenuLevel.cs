@@ -15,11 +15,11 @@ public class MenuLevel : Menu
     int ScoreSum;
     void Awake()
     {
-        Cell = SFs.Ficd(transform, "Cell").gameObject;
-        _Score = SFs.Ficd<Text>(transform, "Score");
-        BtnLeft = SFs.Ficd(transform, "BtnLeft").gameObject;
-        BtnRight = SFs.Ficd(transform, "BtnRight").gameObject;
-        CellGrid = SFs.Ficd<GridLayoutGroup>(transform, "CellGrid");
+        Cell = SFs.FindInChildren(transform, "Cell").gameObject;
+        _Score = SFs.FindInChildren<Text>(transform, "Score");
+        BtnLeft = SFs.FindInChildren(transform, "BtnLeft").gameObject;
+        BtnRight = SFs.FindInChildren(transform, "BtnRight").gameObject;
+        CellGrid = SFs.FindInChildren<GridLayoutGroup>(transform, "CellGrid");
 
         _Score.text = GlobalVariable.score.ToString();
         Scenecount = GlobalConfig._SceneData.data.Count;

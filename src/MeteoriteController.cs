@@ -12,7 +12,7 @@ public class MeteoriteController : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		attackTag = SFs.Ficd<Transform>(Camera.main.transform, "ZhunXing").gameObject;
+		attackTag = SFs.FindInChildren<Transform>(Camera.main.transform, "ZhunXing").gameObject;
 		for(int i = 0; i < 50; i++){
 			GameObject gob = GameObject.Instantiate(ResourcesFactory.Instance.Get3DFx(Meteorite.meteoriteNames[0])) as GameObject;
 			gob.transform.parent = transform;

@@ -35,7 +35,7 @@ public class NPC : MonoBehaviour
         {
             normalSpeed = paoDanSpeed.speed;
         }
-        firePoint = SFs.Ficd<Transform>(transform, "firePoint");
+        firePoint = SFs.FindInChildren<Transform>(transform, "firePoint");
 
     }
 

@@ -116,7 +116,7 @@ public class NPCController : MonoBehaviour
     /// </summary>
     private void AddBillboard(NPC npc)
     {
-        Transform pos = SFs.Ficd<Transform>(npc, "fix_pos_pic");
+        Transform pos = SFs.FindInChildren<Transform>(npc, "fix_pos_pic");
         if (pos != null)
         {
             if (pos.childCount>0)

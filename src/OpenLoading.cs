@@ -30,7 +30,7 @@ public class OpenLoading : MonoBehaviour {
         // Seconds before the bar is forced full and tapping to continue is allowed.
         loadui.TargetTimes = 5;
 
-        Transform screenLoadObj = DemoPlayer.Instance.Ficd<Transform>("UIScreenLoad");
+        Transform screenLoadObj = DemoPlayer.Instance.FindInChildren<Transform>("UIScreenLoad");
         if (screenLoadObj != null)
         {
             Object.Destroy(screenLoadObj.gameObject);
@@ -51,7 +51,7 @@ public class OpenLoading : MonoBehaviour {
     public void OpenLoadingCorrent() {
         if (cardboardHead == null)
         {
-            cardboardHead = DemoPlayer.Instance.transform.Ficd<CardboardHead>("Head");
+            cardboardHead = DemoPlayer.Instance.transform.FindInChildren<CardboardHead>("Head");
         }
         // Stop head tracking and face straight ahead; StartTrack turns tracking back on.
         cardboardHead.trackRotation = false;
@@ -63,7 +63,7 @@ public class OpenLoading : MonoBehaviour {
     {
         if (cardboardHead == null)
         {
-            cardboardHead = DemoPlayer.Instance.transform.Ficd<CardboardHead>("Head");
+            cardboardHead = DemoPlayer.Instance.transform.FindInChildren<CardboardHead>("Head");
         }
         cardboardHead.trackRotation = true;
     }

@@ -95,27 +95,27 @@ public class PlayerController : MonoBehaviour
         CachePoolController.instance.CacheObj(fx2);
 
         //残骸光
-        HangMuBaoZhaLight = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "screen_light_02").gameObject;
+        HangMuBaoZhaLight = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "screen_light_02").gameObject;
         HangMuFenJieEffect = GameObject.Find("mjbp_01_TX");
         HangMuFenJieEffect.SetActive(false);
 
         //自身血量
-        SelfBlood = SFs.Ficd<Renderer>(UnityEngine.Camera.main.transform, "self_blood");
+        SelfBlood = SFs.FindInChildren<Renderer>(UnityEngine.Camera.main.transform, "self_blood");
 
         //机身
-        bodyObj = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "wurenji_Body_001");
+        bodyObj = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "wurenji_Body_001");
         //子弹口
-        firePoints[0] = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "firepoint01");
+        firePoints[0] = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "firepoint01");
         rawFirePointRotation[0] = firePoints[0].parent.localRotation;
-        firePoints[1] = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "firepoint02");
+        firePoints[1] = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "firepoint02");
         rawFirePointRotation[1] = firePoints[1].parent.localRotation;
         //射击目标点
-        aimPoint = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "firepointLookat");
+        aimPoint = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "firepointLookat");
         //准星
-        aimPointList = SFs.Ficd<Transform>(UnityEngine.Camera.main.transform, "aimPointList");
+        aimPointList = SFs.FindInChildren<Transform>(UnityEngine.Camera.main.transform, "aimPointList");
 
         //积分
-        scoreText = SFs.Ficd<Text>(UnityEngine.Camera.main.transform, "Score");
+        scoreText = SFs.FindInChildren<Text>(UnityEngine.Camera.main.transform, "Score");
         AudioManager.Instance.PlayAudio("Sounds/RollOut", false, AudioType.SOUND, null, false, 1, true);
     }
 

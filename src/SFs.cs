@@ -4,18 +4,18 @@ using UnityEngine;
 public static class SFs
 {
 
-    public static Transform Ficd(Transform tr, string ne, bool param = false)
+    public static Transform FindInChildren(Transform tr, string name, bool includeInactive = false)
     {
         if (null == tr)
         {
             return null;
         }
-        Transform[] trs = tr.GetComponentsInChildren<Transform>(param);
+        Transform[] trs = tr.GetComponentsInChildren<Transform>(includeInactive);
 
         for (int i = 0, count = trs.Length; i < count; i++)
         {
             Transform t = trs[i];
-            if (ne == t.name)
+            if (name == t.name)
             {
                 return t;
 
@@ -26,7 +26,7 @@ public static class SFs
 
     }
 
-    public static Component Ficd(string typeStr, Component host, string ne = null)
+    public static Component FindInChildren(string typeStr, Component host, string name = null)
     {
         if (host != null)
         {
@@ -34,14 +34,14 @@ public static class SFs
             if (t == null)
                 t = Type.GetType(string.Format("UnityEngine.{0},UnityEngine", typeStr));
 
-            if (string.IsNullOrEmpty(ne))
+            if (string.IsNullOrEmpty(name))
             {
                 return host.GetComponent(t);
             }
             Component[] temp = host.GetComponentsInChildren(t, true);
             for (int i = 0; i < temp.Length; i++)
             {
-                if (ne == temp[i].name)
+                if (name == temp[i].name)
                 {
                     return temp[i];
                 }
@@ -50,7 +50,7 @@ public static class SFs
         return null;
     }
 
-    public static T Ficd<T>(this Component host, string name = null) where T : Component
+    public static T FindInChildren<T>(this Component host, string name = null) where T : Component
     {
         if (host == null)
         {

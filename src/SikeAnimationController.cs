@@ -8,7 +8,7 @@ public class SikeAnimationController :MonoBehaviour
     private void Awake()
     {
         sikeAnimation = gameObject.GetComponent<Animation>();
-        stateAnimation = this.transform.Ficd<Animation>("IDEL");
+        stateAnimation = this.transform.FindInChildren<Animation>("IDEL");
     }
 
     private void OnEnable()

@@ -317,7 +317,7 @@ public class SikePlaneLog : EnemyPlane {
             }
             else
             {
-                Transform parentTom = transform.Ficd<Transform>(firedata[i].parentNode);
+                Transform parentTom = transform.FindInChildren<Transform>(firedata[i].parentNode);
                 AttackNode node = parentTom.gameObject.AddComponent<AttackNode>();
                 node.data = firedata[i];
                 node.oreder = order;
