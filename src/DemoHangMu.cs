@@ -82,7 +82,7 @@ public class DemoHangMu : BeAttackedGameObject
         {
             for(var i = 0; i < array.Length; i++)
             {
-                array[i].Go123();
+                array[i].Twinkle();
             }
         }
     }

@@ -37,7 +37,7 @@ public class HangMuAttackedTrigger : MonoBehaviour
               Htlt [] htlts=GetComponentsInChildren<Htlt>();
               for(int i=0;i<htlts.Length;i++)
                     {
-                    htlts[i].Go123();
+                    htlts[i].Twinkle();
                 }
           }
             CachePoolController.instance.CacheObj(pdc.gameObject);

@@ -16,12 +16,12 @@ public class Htlt : MonoBehaviour
 	}
 
     Material[] mls;
-    private int deindex;
+    private int missedRestoreCount;
 
 	float index;
 	Color mAgoColor = Color.black;
-	List<Material> ne = new List<Material>();
-    List<Material> nelt = new List<Material>();
+	List<Material> originalMaterials = new List<Material>();
+    List<Material> toonMaterials = new List<Material>();
 	// Use this for initialization
 	void Start ()
 	{ 
@@ -30,7 +30,7 @@ public class Htlt : MonoBehaviour
 		CancelInvoke ();
 	}
 	bool isAdd = true;
-	public void Go123(){
+	public void Twinkle(){
 		if (mAgoColor != Color.black) {
 			Material m = TwinkleSks.material;           
 			m.SetColor ("_RimColor", Color.white);
@@ -38,7 +38,7 @@ public class Htlt : MonoBehaviour
 			CancelInvoke ("RegoChangeColor");
 			Invoke ("RegoChangeColor", 0.5f);
 		} else {
-            if (ne.Count == 0)
+            if (originalMaterials.Count == 0)
             {
                 MeshRenderer mrl = gameObject.GetComponentInChildren<MeshRenderer>();
                 if (null == mrl)
@@ -48,16 +48,16 @@ public class Htlt : MonoBehaviour
                 mls = mrl.materials;
                 for (int i = 0; i < mls.Length; i++)
                 {
-                    ne.Add(mls[i]);
+                    originalMaterials.Add(mls[i]);
 					Material m =Instantiate(Resources.Load("Materials/ToonMaterial")) as Material;
 					m.mainTexture = mls[i].GetTexture("_Diffuse");
-                    nelt.Add(m);
+                    toonMaterials.Add(m);
                 }
             }
 
             
             MeshRenderer mr = gameObject.GetComponentInChildren<MeshRenderer>();
-            mr.materials = nelt.ToArray();
+            mr.materials = toonMaterials.ToArray();
             CancelInvoke("Rego123");
             Invoke("Rego123", 0.1f);
 		}
@@ -72,11 +72,11 @@ public class Htlt : MonoBehaviour
             {
                 return;
             }
-            mr.materials = ne.ToArray();
+            mr.materials = originalMaterials.ToArray();
         }
         else
         {
-            deindex++;
+            missedRestoreCount++;
         }
     }
     public void BeginTwinkleColor ()
@@ -99,10 +99,10 @@ public class Htlt : MonoBehaviour
 
 	public void OnEnable()
 	{
-		if (deindex != 0)
+		if (missedRestoreCount != 0)
 		{
 			Rego123();
-			deindex = 0;
+			missedRestoreCount = 0;
 		}
 	}
 }
