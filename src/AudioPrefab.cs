@@ -19,7 +19,7 @@ public class AudioPrefab : MonoBehaviour
 		new Keyframe (200.0f, 0.7f)
 	});
 	private float toVolume;
-	private float tempVolume;
+	private float fadeDirection;
 	public bool isChangeByTime;
 	public float changeTime;
 	private float currentTime;
@@ -174,13 +174,13 @@ public class AudioPrefab : MonoBehaviour
 		if (isChangeByTime) {
 			currentTime += Time.deltaTime;
 			float per = currentTime / changeTime;
-			if (tempVolume > 0) {
+			if (fadeDirection > 0) {
                 currentVolume = volum + dis  * per;
 				if (currentVolume >= toVolume) {
 					isChangeByTime = false;
 					volum = toVolume;
 				}
-			} else if (tempVolume < 0) {
+			} else if (fadeDirection < 0) {
                 currentVolume = volum-dis * per;
 				if (currentVolume <= toVolume) {
 					isChangeByTime = false;
@@ -202,7 +202,7 @@ public class AudioPrefab : MonoBehaviour
     /// <param name="volumePer">声音大小</param>
 	public void VolumeDownByTime (float time,float volumePer=0)
 	{
-		tempVolume = -1;
+		fadeDirection = -1;
 		isChangeByTime = true;
 		toVolume = volumePer;
 		dis = volum - volumePer;
@@ -217,7 +217,7 @@ public class AudioPrefab : MonoBehaviour
     /// <param name="volumePer">声音大小</param>
 	public void VolumeUpByTime (float time,float volumePer=1)
 	{
-		tempVolume = 1;
+		fadeDirection = 1;
 		isChangeByTime = true;
 		toVolume = volumePer;
 		dis = volumePer - volum;

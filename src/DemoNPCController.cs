@@ -142,7 +142,7 @@ public class DemoNPCController : MonoBehaviour
         if (delaySpawnList.Count == 0
             && deathSpawnList.Count == 0)
         {
-            if (GlobalVariable.targetScore.targetScore > GlobalVariable.score)
+            if (GlobalVariable.currentSceneItem.targetScore > GlobalVariable.score)
             {
                 LevelAccount(2);
             }

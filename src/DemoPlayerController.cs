@@ -267,7 +267,7 @@ public class DemoPlayerController : MonoBehaviour
         GlobalVariable.destroyedPlane++;
         GlobalVariable.score += score;
         scoreText.text = GlobalVariable.score.ToString();
-        totalScoreText.text = "/" + GlobalVariable.targetScore.targetScore.ToString();
+        totalScoreText.text = "/" + GlobalVariable.currentSceneItem.targetScore.ToString();
     }
     public Vector3 GetRandomAimPoint()
     {

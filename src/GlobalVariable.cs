@@ -53,7 +53,7 @@ public class GlobalVariable
     /// <summary>
     /// 根据场景找到分数配置并加载
     /// </summary>
-    public static SceneItem targetScore
+    public static SceneItem currentSceneItem
     {
         get
         {
@@ -123,7 +123,7 @@ public class GlobalVariable
             MyNPCController.instance.Clear();
         }
         canOpenpause = false;
-        SceneName = targetScore.scenePrefab;
+        SceneName = currentSceneItem.scenePrefab;
         LoadNewScene();
     }
     //加载初始场景
@@ -300,9 +300,9 @@ public class GlobalVariable
             DemoPlayerController.instance.isAttack = false;
 
             StopPassEffectAndSound();
-            SceneItem targetScore = GlobalConfig._SceneData.GetItemByID(SceneID);
-            AudioManager.Instance.StopSound("Sounds/" + targetScore.bgMusic, 2f);
-            SceneName = targetScore.scenePrefab;
+            SceneItem sceneItem = GlobalConfig._SceneData.GetItemByID(SceneID);
+            AudioManager.Instance.StopSound("Sounds/" + sceneItem.bgMusic, 2f);
+            SceneName = sceneItem.scenePrefab;
             PlayScreenEffect(2f, true, LoadNewScene);
         }
         else
@@ -421,9 +421,9 @@ public class GlobalVariable
         DemoPlayer.Instance.transform.position = Vector3.zero;
         DemoPlayer.Instance.transform.rotation = Quaternion.identity;
          
-        // Set before reading targetScore, which looks up by SceneID.
+        // Set before reading currentSceneItem, which looks up by SceneID.
         SceneID = sceneId;
-        SceneName = targetScore.scenePrefab;
+        SceneName = currentSceneItem.scenePrefab;
         PlayScreenEffect(3f, true, LoadSceneById);
     }
 

@@ -59,7 +59,7 @@ public class InitGame : MonoBehaviour
 	void Update() {
 		if (isTime) {
 			Correct ();
-			if (Time.realtimeSinceStartup - timeLength >= 0.3f) {
+			if (Time.realtimeSinceStartup - correctStartTime >= 0.3f) {
 				isTime = false;
 			}
 		}
@@ -102,6 +102,6 @@ public class InitGame : MonoBehaviour
 	}
 
 	bool isTime = false;
-	float timeLength;
+	float correctStartTime;
 	Transform menuPivotTom;
 }

@@ -20,7 +20,7 @@ public class MenuDefeat : Menu
     void Start()
     {
         GlobalVariable.LevelAccount = true;
-        Score.text = "<color=#FF2626>" + GlobalVariable.score + "</color>" + "<color=#E3FFFF>/" + GlobalVariable.targetScore.targetScore + "</color>";
+        Score.text = "<color=#FF2626>" + GlobalVariable.score + "</color>" + "<color=#E3FFFF>/" + GlobalVariable.currentSceneItem.targetScore + "</color>";
         Total.text = (GlobalVariable.score+GlobalVariable.foreScore).ToString();
         if (PlayerPrefs.GetInt("CurrentLevel" + GlobalVariable.SceneID) < GlobalVariable.score)
         {

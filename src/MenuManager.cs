@@ -133,14 +133,14 @@ public class MenuManager : MonoBehaviour {
             StartCoroutine(ToggleMenu());
         }
     }
-	public void RotateManiMenu(bool ischeck)
+	public void RotateManiMenu(bool clockwise)
 	{
         _nextMenu = 1;
 		
 		if(_nextMenu>=0)
 		{
 			if(_anim!=null&&_anim.enabled)
-				_anim.RotateMainMune(ischeck);
+				_anim.RotateMainMune(clockwise);
 			StartCoroutine(ToggleMenu());
 		}
 	

@@ -15,7 +15,7 @@ public class MenuVictory : Menu
         GlobalVariable.LevelAccount = true;
         
         playerName.text = "PLAYER119";
-        score.text = "<color=#00EE00>" + GlobalVariable.score + "</color>" + "<color=#E3FFFF>/" + GlobalVariable.targetScore.targetScore + "</color>";
+        score.text = "<color=#00EE00>" + GlobalVariable.score + "</color>" + "<color=#E3FFFF>/" + GlobalVariable.currentSceneItem.targetScore + "</color>";
         HP.text = GlobalVariable.foreScore.ToString();
         Total.text = (GlobalVariable.score + GlobalVariable.foreScore).ToString();
 

@@ -48,7 +48,7 @@ public class MyNPCController:MonoBehaviour
 
         int groupStart, groupCount;
         //从字典表里面找到这个范围,得到开始数和数量
-		SceneItem sceneItem = GlobalVariable.targetScore;
+		SceneItem sceneItem = GlobalVariable.currentSceneItem;
 		int scoreID=sceneItem._id;
 		GlobalConfig.GroupData.GetGroupRange (scoreID , out groupStart, out groupCount);
 		for (int i = groupStart; i < groupStart + groupCount; i++)
@@ -293,7 +293,7 @@ public class MyNPCController:MonoBehaviour
 		}
 		if (delaySpawnList.Count == 0 && deathSpawnList.Count==0) 
 		{
-			if (GlobalVariable.targetScore.targetScore > GlobalVariable.score) 
+			if (GlobalVariable.currentSceneItem.targetScore > GlobalVariable.score) 
 			{
 				LevelAccount (2);
 			}  

@@ -30,10 +30,10 @@ public class NPC : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        PlayerMove paoDanSpeed = transform.GetComponent<PlayerMove>();
-        if (paoDanSpeed != null)
+        PlayerMove mover = transform.GetComponent<PlayerMove>();
+        if (mover != null)
         {
-            normalSpeed = paoDanSpeed.speed;
+            normalSpeed = mover.speed;
         }
         firePoint = SFs.FindInChildren<Transform>(transform, "firePoint");
 

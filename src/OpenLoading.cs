@@ -8,7 +8,7 @@ public class OpenLoading : MonoBehaviour {
 	Transform target;
 	Transform UITom;
 	float UIDistance;
-	float timeLength;
+	float correctStartTime;
 	Transform menuPivotTom;
 	CardboardHead cardboardHead;	
 	// Use this for initialization
@@ -42,7 +42,7 @@ public class OpenLoading : MonoBehaviour {
         {
             // Real time ignores Time.timeScale, so isTime clears 0.1 s after OpenLoadingCorrent
             // even when paused.
-            if (Time.realtimeSinceStartup - timeLength >= 0.1f)
+            if (Time.realtimeSinceStartup - correctStartTime >= 0.1f)
             {
                 isTime = false;
             }
@@ -57,7 +57,7 @@ public class OpenLoading : MonoBehaviour {
         cardboardHead.trackRotation = false;
         cardboardHead.transform.rotation = Quaternion.identity;
         isTime = true;
-        timeLength = Time.realtimeSinceStartup;
+        correctStartTime = Time.realtimeSinceStartup;
     }
     void StartTrack()
     {

@@ -10,7 +10,7 @@ public class SelfAttackedTrigger : MonoBehaviour
 {
     Delivery delivery;
     AsyncOperation async;
-    float startTime;
+    float elapsedTime;
     float TargetTimes;
     bool isTime = false;
     string sceneName;
@@ -29,7 +29,7 @@ public class SelfAttackedTrigger : MonoBehaviour
             sceneName = delivery.DeliverySceneName;
             async = Application.LoadLevelAsync(sceneName);
             async.allowSceneActivation = false;
-            startTime = 0;
+            elapsedTime = 0;
             TargetTimes = 5;
             isTime = true;
 
@@ -42,9 +42,9 @@ public class SelfAttackedTrigger : MonoBehaviour
     {
         if (isTime)
         {
-            startTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
 
-            if (startTime >= TargetTimes)
+            if (elapsedTime >= TargetTimes)
             {
                 StartCoroutine("StartLoading");
                 isTime = false;

@@ -80,25 +80,25 @@ public class AudioManager : MonoBehaviour {
 			GameObject obj = transform.GetChild(i).gameObject;
 			if(obj.activeSelf)
 			{
-				AudioPrefab deathAudio = obj.GetComponent<AudioPrefab>();
-				if(deathAudio!=null)
+				AudioPrefab audioPrefab = obj.GetComponent<AudioPrefab>();
+				if(audioPrefab!=null)
 				{
-					Cache(deathAudio);
+					Cache(audioPrefab);
 				}
 			}
 		}
 	}
 	public void CacheSound(string audioName)
 	{
-		AudioPrefab deathAudio = MonoInstancePool.CreateNewInstance<AudioPrefab>(false,audioName);
-		deathAudio.transform.parent = this.transform;
-		deathAudio.audioType = AudioType.SOUND;
-		deathAudio.audioClipName = audioName;
-		deathAudio.isMute = true;
-		deathAudio.loop = false;
-		deathAudio.clip = Resources.Load(audioName) as AudioClip;
-		deathAudio.volum = 1.0f;
-		Cache(deathAudio);
+		AudioPrefab audioPrefab = MonoInstancePool.CreateNewInstance<AudioPrefab>(false,audioName);
+		audioPrefab.transform.parent = this.transform;
+		audioPrefab.audioType = AudioType.SOUND;
+		audioPrefab.audioClipName = audioName;
+		audioPrefab.isMute = true;
+		audioPrefab.loop = false;
+		audioPrefab.clip = Resources.Load(audioName) as AudioClip;
+		audioPrefab.volum = 1.0f;
+		Cache(audioPrefab);
 	}
 	
 	public AudioPrefab PlayAudio(string audioName ,bool isFire=false,AudioType type=AudioType.SOUND,GameObject target=null,bool isUnique=false,float volum=1,bool loop=false)

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using DG.Tweening;
 public class UILoading : Menu {
     Slider slider;
-    float startTime;
+    float elapsedTime;
     public string sceneName;
     Text WaitText;
-    Button Image;
+    Button skipButton;
     public float TargetTimes = 5.0f;
     public float WaitTime = 10.0f;
     AsyncOperation async;
@@ -23,8 +23,8 @@ public class UILoading : Menu {
             slider.value = 0;
             WaitText = this.transform.FindChild("Waittime").GetComponent<Text>();
             WaitText.gameObject.SetActive (false);
-            Image = this.transform.FindChild("Image").GetComponent<Button>();
-            Image.enabled = false;
+            skipButton = this.transform.FindChild("Image").GetComponent<Button>();
+            skipButton.enabled = false;
             StartCoroutine(this.loadScene());
         }else {
             Debug.LogError("sceneName is null");
@@ -61,16 +61,16 @@ public class UILoading : Menu {
         if (isSkip) {
             return;
         }
-        startTime += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
         if (async == null) {
             return;
         }
         // After TargetTimes the bar shows full whatever the real load progress is.
-        if (startTime >= TargetTimes) {
+        if (elapsedTime >= TargetTimes) {
             isTime = true;
             slider.value = 1;
             WaitText.gameObject.SetActive(true);
-            Image.enabled = true;
+            skipButton.enabled = true;
             // Truncated, so 9.7 seconds left shows "9S".
             WaitText.text = (int)WaitTime + "S";
             WaitTime -= Time.deltaTime;
