@@ -88,7 +88,7 @@ public class Appear : BaseState {
 		if(state == AppearState.CountdownEffect){
 			time += Time.deltaTime;
 			if(time >= 1.728f){
-				effect = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_daojishi")) as GameObject;
+				effect = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_daojishi"));
 				effect.transform.position = new Vector3(0, -0.35f, -10.1f);
 				effect.SetActive(true);
 				isCountDown = false;

@@ -105,7 +105,7 @@ public class AttackNode : MonoBehaviour
         Vector3 dir = (aimPoint - firePos).normalized;
         if (bullet == null)
         {
-            GameObject temp = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(data.bulletEffect)) as GameObject;
+            GameObject temp = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(data.bulletEffect));
             temp.transform.position = firePos;
             bullet = temp.AddComponent<DemoCommonBullet>();
             bullet.name = data.bulletEffect;
@@ -144,7 +144,7 @@ public class AttackNode : MonoBehaviour
         MoveForwardBullet bullet = DemoCachePool.instance.GetCacheObjByType<MoveForwardBullet>(it => it.name.Equals(data.bulletEffect));
         if (bullet == null)
         {
-            GameObject temp = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(data.bulletEffect)) as GameObject;
+            GameObject temp = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(data.bulletEffect));
             temp.transform.position = firePos;
             temp.name = data.bulletEffect;
             bullet = temp.AddComponent<MoveForwardBullet>();

@@ -105,7 +105,7 @@ public class BasicBeam : MonoBehaviour
 		
 		if(buttle == null){
 			
-			GameObject buttleGameObject = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(weaponItem.bullet)) as GameObject;
+			GameObject buttleGameObject = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect(weaponItem.bullet));
 			
 			buttleGameObject.transform.position = initPos;
 			buttle = buttleGameObject.AddComponent<DemoPlayerBullet>();

@@ -24,7 +24,7 @@ public class BasicsWeapon : BaseWeapon {
 				
 				if(bb == null){
 					GameObject effect = ResourcesFactory.Instance.GetHitEffect(weaponItem.effect);
-					GameObject firePoint = GameObject.Instantiate(effect) as GameObject;
+					GameObject firePoint = GameObject.Instantiate(effect);
 					firePoint.name = weaponItem.effect;
 					bb = firePoint.AddComponent<BasicBeam>();
 				}

@@ -87,7 +87,7 @@ public class CommonPlane : EnemyPlane
                 GameObject go = DemoCachePool.instance.GetCacheObjByName(item.deadEffect);
                 if(go == null)
                 {
-                    go = (GameObject)Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.deadEffect));
+                    go = Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.deadEffect));
                     go.name = item.deadEffect;
                     go.transform.position = transform.position;
                     go.AddComponent<DemoCachObj>().time = 4f;
@@ -153,7 +153,7 @@ public class CommonPlane : EnemyPlane
         if(bullet == null)
         {
             //还没有实例对象
-            GameObject go = (GameObject)Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.bulletEffect));
+            GameObject go = Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.bulletEffect));
             go.transform.position = firePos;
             go.name = item.bulletEffect;
             bullet = go.AddComponent<MoveForwardBullet>();
@@ -190,7 +190,7 @@ public class CommonPlane : EnemyPlane
         if(bullet == null)
         {
             //没有
-            GameObject go = (GameObject)Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.bulletEffect));
+            GameObject go = Object.Instantiate(ResourcesFactory.Instance.GetHitEffect(item.bulletEffect));
             go.transform.position = firePos;
             bullet = go.AddComponent<DemoCommonBullet>();
             bullet.name = item.bulletEffect;

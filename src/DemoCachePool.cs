@@ -53,7 +53,7 @@ public class DemoCachePool : MonoBehaviour
     {
         for (int i = 0; i < 10; i++)
         {
-            GameObject old = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01")) as GameObject;
+            GameObject old = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01"));
             old.name = "FX_baozha_01";
             CacheObj(old);
         }
@@ -61,7 +61,7 @@ public class DemoCachePool : MonoBehaviour
         {
             for (int i = 0; i < 5; i++)
             {
-                GameObject old = Instantiate(ResourcesFactory.Instance.Get3DFx(models[i])) as GameObject;
+                GameObject old = Instantiate(ResourcesFactory.Instance.Get3DFx(models[i]));
                 old.name = models[i];
                 CacheObj(old);
             }
@@ -211,7 +211,7 @@ public class DemoCachePool : MonoBehaviour
          if (go == null)
             {
 
-                go = Instantiate(ResourcesFactory.Instance.GetHitEffect(name)) as GameObject;
+                go = Instantiate(ResourcesFactory.Instance.GetHitEffect(name));
                 go.name = name;
                 go.AddComponent<DemoCachObj>().time = time;
 

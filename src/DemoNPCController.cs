@@ -198,14 +198,14 @@ public class DemoNPCController : MonoBehaviour
         GameObject path = DemoCachePool.instance.GetCacheObjByName(spawnItem.pathPrefab);
         if (path == null)
         {
-            path = Instantiate(ResourcesFactory.Instance.GetPath(spawnItem.pathPrefab)) as GameObject;
+            path = Instantiate(ResourcesFactory.Instance.GetPath(spawnItem.pathPrefab));
             path.name = spawnItem.pathPrefab;
         }
 
         GameObject go = DemoCachePool.instance.GetCacheObjByName(spawnItem.formation);
         if (go == null)
         {
-            go = Instantiate(ResourcesFactory.Instance.GetPath(spawnItem.formation)) as GameObject;
+            go = Instantiate(ResourcesFactory.Instance.GetPath(spawnItem.formation));
             go.name = spawnItem.formation;
         }
 
@@ -282,7 +282,7 @@ public class DemoNPCController : MonoBehaviour
             {
                 Destroy(fix.GetChild(0).gameObject);
             }
-            GameObject o = (Instantiate(ResourcesFactory.Instance.Get3DFx("HeadBillboard" + UnityEngine.Random.Range(0, 5)))) as GameObject;
+            GameObject o = Instantiate(ResourcesFactory.Instance.Get3DFx("HeadBillboard" + UnityEngine.Random.Range(0, 5)));
             SFs.SetParentNotChangScale(o.transform, fix, true);
         }
     }

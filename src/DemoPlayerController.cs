@@ -394,7 +394,7 @@ public class DemoPlayerController : MonoBehaviour
     {
         if (missleCorssHair == null)
         {
-            missleCorssHair = missileAim.transform.GetChild(0).GetComponent<MeshRenderer>() as MeshRenderer;
+            missleCorssHair = missileAim.transform.GetChild(0).GetComponent<MeshRenderer>();
         }
         missleCorssHair.material.mainTexture = ResourcesFactory.Instance.GetCrossHair(name);
     }

@@ -98,7 +98,7 @@ public class DropGood : BeAttackedGameObject
         CurNum += 10;
         IsTrigger = false;
         CanChanged = false;
-        GameObject hitEffectPrefanb = (Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_nengliangqiu_lan"))) as GameObject;
+        GameObject hitEffectPrefanb = Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_nengliangqiu_lan"));
         hitEffectPrefanb.transform.position = gameObject.transform.position;
         hitEffectPrefanb.AddComponent<DemoCachObj>().time = 3f;
         hitEffectPrefanb.GetComponent<ParticleSystem>().Stop();

@@ -63,7 +63,7 @@ public class EnemyPlane : BeAttackedGameObject
         DropGood good = DemoCachePool.instance.GetCacheObjByType<DropGood>(item => item.name == rewardItem.modelName);
         if(good == null)
         {
-            GameObject go = (GameObject)Object.Instantiate(ResourcesFactory.Instance.Get3DFx(rewardItem.modelName));
+            GameObject go = Object.Instantiate(ResourcesFactory.Instance.Get3DFx(rewardItem.modelName));
             good =  go.AddComponent<DropGood>();
             good.name = rewardItem.modelName;
         }

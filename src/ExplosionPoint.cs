@@ -213,7 +213,7 @@ public class ExplosionPoint:MonoBehaviour
        GameObject obj = DemoCachePool.instance.GetCacheObjByName(monsterItem.modelPerfab);
        if (obj == null)
        {
-           obj = Instantiate(ResourcesFactory.Instance.Get3DFx(monsterItem.modelPerfab)) as GameObject;
+           obj = Instantiate(ResourcesFactory.Instance.Get3DFx(monsterItem.modelPerfab));
            obj.name = monsterItem.modelPerfab;
        }
         obj.transform.parent = pointTom.GetChild(count);

@@ -73,7 +73,7 @@ public class GlobalVariable
         }
         canOpenpause = false;
 
-        GameObject gob = MonoBehaviour.Instantiate(ResourcesFactory.Instance.GetUIResources("ScreenLoad")) as GameObject;
+        GameObject gob = MonoBehaviour.Instantiate(ResourcesFactory.Instance.GetUIResources("ScreenLoad"));
         // Parented to the main camera one unit ahead so the overlay covers the view wherever the
         // player looks.
         gob.transform.parent = Camera.main.transform;
@@ -97,12 +97,12 @@ public class GlobalVariable
         // duplicate them. The renaming makes this Find match next time.
         if (gob == null)
         {
-            gob = Object.Instantiate(ResourcesFactory.Instance.GetUIResources("_MenuManager")) as GameObject;
+            gob = Object.Instantiate(ResourcesFactory.Instance.GetUIResources("_MenuManager"));
             MenuManager menuManager = gob.GetComponent<MenuManager>();
             gob.name = "_MenuManager";
 
             //场景管理器
-            GameObject goSceneManager = Object.Instantiate(ResourcesFactory.Instance.GetUIResources("_SceneManager")) as GameObject;
+            GameObject goSceneManager = Object.Instantiate(ResourcesFactory.Instance.GetUIResources("_SceneManager"));
             goSceneManager.name = "_SceneManager";
             //提交数据并创建管理器
             GameLevelScene level = goSceneManager.GetComponent<GameLevelScene>();

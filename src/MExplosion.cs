@@ -27,7 +27,7 @@ public class MExplosion : MonoBehaviour
                 GameObject obj = DemoCachePool.instance.GetCacheObjByName(name);
                 if (obj == null)
                 {
-                    obj = Instantiate(ResourcesFactory.Instance.GetHitEffect(name)) as GameObject;
+                    obj = Instantiate(ResourcesFactory.Instance.GetHitEffect(name));
                     obj.name = name;
                     obj.AddComponent<DemoCachObj>().time = 5;
                 }
@@ -112,7 +112,7 @@ public class MExplosion : MonoBehaviour
         GameObject obj = DemoCachePool.instance.GetCacheObjByName(item.formation);
         if (obj==null)
         {
-            obj= Instantiate(ResourcesFactory.Instance.GetPath(item.formation)) as GameObject;
+            obj= Instantiate(ResourcesFactory.Instance.GetPath(item.formation));
             obj.name = item.formation;
         }
         else

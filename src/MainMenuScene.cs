@@ -102,7 +102,7 @@ public class MainMenuScene : MonoBehaviour
         // lookups in Awake.
         if (GlobalVariable.initGame == null)
         {
-            playerGob = GameObject.Instantiate(ResourcesFactory.Instance.GetUIResources("Player1")) as GameObject;
+            playerGob = GameObject.Instantiate(ResourcesFactory.Instance.GetUIResources("Player1"));
             playerGob.name = "Player";
             playerGob.tag = "Player";
             MenuPivot = playerGob.transform.FindInChildren<Transform>("MenuPivot").gameObject;

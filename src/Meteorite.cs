@@ -16,7 +16,7 @@ public class Meteorite : MonoBehaviour {
 		if(curHp <= 0){
 			GameObject effect = CachePoolController.instance.GetCacheObjByName("FX_baozha_01");
 			if(effect == null){
-				effect = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01")) as GameObject;
+				effect = GameObject.Instantiate(ResourcesFactory.Instance.GetHitEffect("FX_baozha_01"));
 				effect.name = "FX_baozha_01";
 				effect.transform.position = transform.position;
 				effect.AddComponent<CachObj>().time = 2;

@@ -14,7 +14,7 @@ public class MeteoriteController : MonoBehaviour {
 	void Start () {
 		attackTag = SFs.FindInChildren<Transform>(Camera.main.transform, "ZhunXing").gameObject;
 		for(int i = 0; i < 50; i++){
-			GameObject gob = GameObject.Instantiate(ResourcesFactory.Instance.Get3DFx(Meteorite.meteoriteNames[0])) as GameObject;
+			GameObject gob = GameObject.Instantiate(ResourcesFactory.Instance.Get3DFx(Meteorite.meteoriteNames[0]));
 			gob.transform.parent = transform;
 			CacheObj(gob);
 		}

@@ -157,7 +157,7 @@ public class MissileWeapon : BaseWeapon
         });
         if (bullet == null)
         {
-            GameObject obj = GameObject.Instantiate(ResourcesFactory.Instance.Get3DFx(this.weaponItem.bullet)) as GameObject;
+            GameObject obj = GameObject.Instantiate(ResourcesFactory.Instance.Get3DFx(this.weaponItem.bullet));
             // Missiles spawn two units below the player body.
             obj.transform.position = DemoPlayerController.instance.bodyObj.transform.position + new Vector3(0, -2, 0);
             bullet = obj.AddComponent<DemoPlayerMissile>();

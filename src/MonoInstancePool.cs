@@ -38,7 +38,7 @@ public abstract class MonoInstancePool
             }
         }
 
-        T instance = (T)CreateNewInstance<T>(bDontDestroy, sGameObjectName);
+        T instance = CreateNewInstance<T>(bDontDestroy, sGameObjectName);
         sInstancePool.Add(key, instance);
         return sInstancePool[key] as T;
     }
@@ -58,6 +58,6 @@ public abstract class MonoInstancePool
             GameObject.DontDestroyOnLoad(gameObject);
         }
 
-        return (T)(gameObject.AddComponent<T>());
+        return gameObject.AddComponent<T>();
     }
 }

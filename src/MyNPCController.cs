@@ -87,7 +87,7 @@ public class MyNPCController:MonoBehaviour
         GameObject explosuinPath = DemoCachePool.instance.GetCacheObjByName(item.pathPrefab);
         if(explosuinPath == null)
         {
-            explosuinPath = (GameObject)Object.Instantiate(ResourcesFactory.Instance.GetPath(item.pathPrefab));
+            explosuinPath = Object.Instantiate(ResourcesFactory.Instance.GetPath(item.pathPrefab));
             explosuinPath.name = item.pathPrefab;
         }
         else
