@@ -15,8 +15,7 @@ public class BrushMonsterData
         {
             return 0;
         }
-        int _id = item._id + item.sceneId * 10000000;
-        return _id;
+        return item._id + item.sceneId * 10000000;
     }
 
     public void AddItem(BrushMonsterItem item)
@@ -100,7 +99,6 @@ public class BrushMonsterData
 
     public List<BrushMonsterItem> GetCarrierItems(int sceneId)
     {
-        var list = GetListBySceneAndType(sceneId, 2);
-        return list;
+        return GetListBySceneAndType(sceneId, 2);
     }
 }

@@ -110,8 +110,7 @@ public class CommonPlane : EnemyPlane
                 string clipName = string.Empty;
                 if (deadSoundCount > 1)
                 {
-                    int randomSoundCount = Random.Range(0, deadSoundCount);
-                    clipName = item.deadSound[randomSoundCount];
+                    clipName = item.deadSound[Random.Range(0, deadSoundCount)];
                 }
                 else
                 {

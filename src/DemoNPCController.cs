@@ -298,9 +298,7 @@ public class DemoNPCController : MonoBehaviour
     public List<Transform> GetAllNpcByRadius(Transform self, float r,float minR = 0)
     {
 
-        List<Transform> Transform_list = new List<Transform>();
-
-        return Transform_list;
+        return new List<Transform>();
     }
 
     public void CacheObj(GameObject cacheItem)

@@ -126,8 +126,7 @@ public class DemoPlayerController : MonoBehaviour
         var CaoDi = SFs.FindInChildren<Transform>(this.transform, "DaoDan");
         for (int i = 1, count = CaoDi.childCount; i <= count; i++)
         {
-            GameObject dd = CaoDi.FindChild(i.ToString()).gameObject;
-            missiles.Add(dd);
+            missiles.Add(CaoDi.FindChild(i.ToString()).gameObject);
         }
 
 

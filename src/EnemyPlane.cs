@@ -90,7 +90,6 @@ public class EnemyPlane : BeAttackedGameObject
         float randomDis = Random.Range(floatingDis / 2f, floatingDis);
         float randomAngle = Random.Range(-50, 50);
         Quaternion quat = Quaternion.Euler(Camera.main.transform.rotation.eulerAngles.x, Camera.main.transform.rotation.eulerAngles.y + randomAngle, Camera.main.transform.rotation.eulerAngles.z);
-        Vector3 target = Camera.main.transform.position + quat * Vector3.forward * randomDis;
-        return target;
+        return Camera.main.transform.position + quat * Vector3.forward * randomDis;
     }
 }

@@ -23,8 +23,7 @@ public abstract class Excel_Base<T>
     /// </summary>
     protected string[] ReadExcelRow(string excelRow)
     {
-        string[] cells = excelRow.Split(SplitCharacters, System.StringSplitOptions.RemoveEmptyEntries);
-        return cells;
+        return excelRow.Split(SplitCharacters, System.StringSplitOptions.RemoveEmptyEntries);
     }
 
     /// <summary>
@@ -32,8 +31,7 @@ public abstract class Excel_Base<T>
     /// </summary>
     protected string[] ReadExcelLine(string fileTxt)
     {
-        string[] lines = fileTxt.Split(new char[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
-        return lines;
+        return fileTxt.Split(new char[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
     }
 
     /// <summary>

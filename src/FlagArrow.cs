@@ -37,8 +37,7 @@ public class FlagArrow : MonoBehaviour
         Vector3 facePoint = Camera.main.transform.position + faceDis * faceDirection;
         Vector3 offsetDir = (facePoint - centerPos).normalized * Mathf.Sign(faceDis);
 
-        Vector3 realPos = centerPos+ offsetDir * radiu;
-        transform.position = realPos;
+        transform.position = centerPos+ offsetDir * radiu;
         float angleOff = OffAngle(offsetDir);
         transform.localEulerAngles = new Vector3(0, 0, angleOff);
         transform.localScale = aimScale;

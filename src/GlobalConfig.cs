@@ -137,8 +137,7 @@ public class GlobalConfig {
 	static public string ReaderFromName(string name) {
 		string newPath = path + name;
 		TextAsset configText = Resources.Load(newPath) as TextAsset;
-		string value = configText.text;
-		return value;
+		return configText.text;
 	}
 	static public void SaveDataToLocal(string cacheStr) {
 		string root =  PathKit.GetStreamingAssetsPath("data");

@@ -28,13 +28,11 @@ public class GunShake : MonoBehaviour
             //向左
             if(runTime <= shakeTime / 2f)
             {
-                Vector3 pos = forePos + Time.deltaTime * speed;
-                transform.localPosition = pos;
+                transform.localPosition = forePos + Time.deltaTime * speed;
             }
             else if(runTime > shakeTime / 2f && runTime <= shakeTime)
             {
-                Vector3 pos = forePos - Time.deltaTime * speed;
-                transform.localPosition = pos;
+                transform.localPosition = forePos - Time.deltaTime * speed;
             }
             else
             {

@@ -92,8 +92,7 @@ public class Htlt : MonoBehaviour
 	}
    public void RegoChangeColor()
 	{
-		var sks = TwinkleSks;
-		Material m = sks.material;
+		Material m = TwinkleSks.material;
 		m.SetColor ("_RimColor", mAgoColor);
 	}
 

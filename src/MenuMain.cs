@@ -18,8 +18,7 @@ public class MenuMain : Menu
         VER.text = "VER: 1.0.3";
         if (PlayerPrefs.GetInt("PassLevel") == 0)
         {
-            var slect = SelectBtn.transform.FindChild("SelectLevel").gameObject;
-            slect.SetActive(false);
+            SelectBtn.transform.FindChild("SelectLevel").gameObject.SetActive(false);
         }
     }
     
@@ -62,8 +61,7 @@ public class MenuMain : Menu
     {
         yield return StartCoroutine(AsyncLoad(_waitTime));
         _async.allowSceneActivation = true;
-        AudioClip audio = Resources.Load("Sounds/interface") as AudioClip;
-        AudioManager.Instance.PlayAudio(audio, AudioType.SOUND, null, false);
+        AudioManager.Instance.PlayAudio(Resources.Load("Sounds/interface") as AudioClip, AudioType.SOUND, null, false);
     }
 
     IEnumerator AsyncLoad(float waitTime)

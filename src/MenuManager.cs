@@ -23,8 +23,7 @@ public class MenuManager : MonoBehaviour {
             DontDestroyOnLoad(gameObject);
         
         _transform=gameObject.transform;
-        var hasObj=GameObject.FindGameObjectWithTag("Player");
-        var childs=hasObj.GetComponentsInChildren<Transform>(true);
+        var childs=GameObject.FindGameObjectWithTag("Player").GetComponentsInChildren<Transform>(true);
         Transform menu=null;
         for(int i=0;i<childs.Length;i++)
         {
@@ -163,8 +162,7 @@ public class MenuManager : MonoBehaviour {
         _menus[_currentMenu].OnExit();
         _menus[_nextMenu].OnEnter();
         _currentMenu = _nextMenu;
-        AudioClip audio = Resources.Load("Sounds/interface") as AudioClip;
-        AudioManager.Instance.PlayAudio(audio, AudioType.SOUND, null, false);
+        AudioManager.Instance.PlayAudio(Resources.Load("Sounds/interface") as AudioClip, AudioType.SOUND, null, false);
     }
 
     /// <summary>

@@ -35,8 +35,7 @@ public class MenuOption : Menu
 
     void LoadMusicSetting()
     {
-        int result = PlayerPrefs.GetInt("MuteMusic",0);
-        if(result==1)
+        if(PlayerPrefs.GetInt("MuteMusic",0)==1)
         {
             TurnMusicOff();
         }else
@@ -47,8 +46,7 @@ public class MenuOption : Menu
 
     void LoadSoundSetting()
     {
-        int result = PlayerPrefs.GetInt("MuteSound", 0);
-        if (result == 1)
+        if (PlayerPrefs.GetInt("MuteSound", 0) == 1)
         {
             TurnSoundOff();
         }

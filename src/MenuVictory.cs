@@ -49,8 +49,7 @@ public class MenuVictory : Menu
     public void HideBtnContinue()
     {
         SetPlayerInfo(); 
-        var data = GlobalConfig._SceneData.GetItemByID(GlobalVariable.SceneID);
-        if (data.nextLevel == -1)
+        if (GlobalConfig._SceneData.GetItemByID(GlobalVariable.SceneID).nextLevel == -1)
         {
             btnContinue.SetActive(false);
             btnmenu.transform.localPosition = new Vector3(0, btnmenu.transform.localPosition.y, 0);

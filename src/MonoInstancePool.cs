@@ -38,8 +38,7 @@ public abstract class MonoInstancePool
             }
         }
 
-        T instance = CreateNewInstance<T>(bDontDestroy, sGameObjectName);
-        sInstancePool.Add(key, instance);
+        sInstancePool.Add(key, CreateNewInstance<T>(bDontDestroy, sGameObjectName));
         return sInstancePool[key] as T;
     }
 

@@ -48,9 +48,7 @@ public class MyNPCController:MonoBehaviour
 
         int groupStart, groupCount;
         //从字典表里面找到这个范围,得到开始数和数量
-		SceneItem sceneItem = GlobalVariable.currentSceneItem;
-		int scoreID=sceneItem._id;
-		GlobalConfig.GroupData.GetGroupRange (scoreID , out groupStart, out groupCount);
+		GlobalConfig.GroupData.GetGroupRange (GlobalVariable.currentSceneItem._id , out groupStart, out groupCount);
 		for (int i = groupStart; i < groupStart + groupCount; i++)
 		{
 			SpawnGroupItem groupItem = GlobalConfig.GroupData[i];
@@ -71,10 +69,9 @@ public class MyNPCController:MonoBehaviour
 				break;
 			case SpawnGroupItem.SpawnType.DelaySinceStart:
                     List<SpawnBranchItem> branchList = ReadBranchInGroup(ref groupItem);
-                    float TTime = groupItem.spawnDelay;
                     for (int j = 0; j < branchList.Count; j++)
                     {
-                        TimerManagerTest.Register(TTime, Spawn, branchList[j]);
+                        TimerManagerTest.Register(groupItem.spawnDelay, Spawn, branchList[j]);
                     }
 				break;
 			}

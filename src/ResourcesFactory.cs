@@ -35,8 +35,7 @@ public class ResourcesFactory
     /// <returns></returns>
     public GameObject GetBeatingFx(string beatingFx)
     {
-		string fullName = "LocalEffect/" + beatingFx;
-        return GetResources<GameObject>(fullName);
+        return GetResources<GameObject>("LocalEffect/" + beatingFx);
     }
     /// <summary>
     /// 获取爆炸效果
@@ -45,13 +44,11 @@ public class ResourcesFactory
     /// <returns></returns>
     public GameObject GetHitEffect(string effectName)
     {
-        string fullName = "Effects/Prefabs/" + effectName;
-        return GetResources<GameObject>(fullName);
+        return GetResources<GameObject>("Effects/Prefabs/" + effectName);
     }
 	public GameObject Get3DFx(string fxName)
 	{
-		string fullName = "3D/" + fxName;
-		return GetResources<GameObject>(fullName);
+		return GetResources<GameObject>("3D/" + fxName);
 	}
     /// <summary>  
     /// 增加导弹路线特效
@@ -60,13 +57,11 @@ public class ResourcesFactory
     /// <returns></returns> 
     public GameObject GetPath(string fxName)
     {
-        string fullName = "Path/" + fxName;
-        return GetResources<GameObject>(fullName);
+        return GetResources<GameObject>("Path/" + fxName);
     }
     public Texture GetCrossHair(string crossName)
     {
-        string fullName = "Crosshair/" + crossName;
-        return GetResources<Texture>(fullName);
+        return GetResources<Texture>("Crosshair/" + crossName);
     }
 
 	private Dictionary<string,AudioClip> aclipPool=new Dictionary<string, AudioClip>();

@@ -379,8 +379,7 @@ public class SikePlaneLog : EnemyPlane {
     /// </summary>
     public override void CacheSelf()
     {
-        GameObject gob = transform.parent.gameObject;
-        DemoCachePool.instance.CacheObj(gob);
+        DemoCachePool.instance.CacheObj(transform.parent.gameObject);
         transform.localPosition = Vector3.zero;
         transform.localRotation = Quaternion.identity;
         Destroy(this);

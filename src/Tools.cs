@@ -39,8 +39,7 @@ public class AudioManager : MonoBehaviour {
 	public static bool isMuteMusic {
 		get {
 			
-			int t= PlayerPrefs.GetInt("MuteMusic");
-			return t==1;
+			return PlayerPrefs.GetInt("MuteMusic")==1;
 		}
 	
 	}
@@ -48,8 +47,7 @@ public class AudioManager : MonoBehaviour {
 	
 	public static bool isMuteSound {
 		get {
-			int t= PlayerPrefs.GetInt("MuteSound");
-			return t==1;
+			return PlayerPrefs.GetInt("MuteSound")==1;
 		}
 	}
 	

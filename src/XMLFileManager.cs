@@ -144,8 +144,7 @@ public class XMLFileManager : MonoBehaviour
                     {
                         // Throws when the stored score is not an integer. Only the first matching
                         // node is read.
-                        int date = int.Parse(element1.InnerText);
-                        return date;
+                        return int.Parse(element1.InnerText);
                     }
                 }
             }
