@@ -19,7 +19,7 @@ public class BasicsWeapon : BaseWeapon {
 		
 		if(weaponsBeam.Count == 0){
 			
-			for(int i = 0; i < 2; i ++){
+			for(int i = 0; i < DemoPlayerController.FIRPOINT_NUM; i ++){
 				BasicBeam bb = DemoCachePool.instance.GetCacheObjByType<BasicBeam>(it => {return it.name.Equals(weaponItem.effect);});
 				
 				if(bb == null){
@@ -43,7 +43,7 @@ public class BasicsWeapon : BaseWeapon {
 			}
 			GlobalVariable.PlayfireSound(weaponItem.fireSound);
 		}
-		for(int i = 0; i < 2; i++){
+		for(int i = 0; i < DemoPlayerController.FIRPOINT_NUM; i++){
 			weaponsBeam[i].PlayEffect();
 				weaponsBeam[i].Fire();
 			

@@ -144,7 +144,7 @@ public class DemoNPCController : MonoBehaviour
         {
             if (GlobalVariable.currentSceneItem.targetScore > GlobalVariable.score)
             {
-                LevelAccount(2);
+                LevelAccount(LevelResultType.Lose);
             }
             else
             {

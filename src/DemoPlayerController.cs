@@ -9,9 +9,9 @@ public class DemoPlayerController : MonoBehaviour
 
     public static DemoPlayerController instance;
 
-    public Transform[] firePoints = new Transform[2];
-    public Quaternion[] rawFirePointRotation = new Quaternion[2];
-    public TweenPosition[] tweenPos = new TweenPosition[2];
+    public Transform[] firePoints = new Transform[FIRPOINT_NUM];
+    public Quaternion[] rawFirePointRotation = new Quaternion[FIRPOINT_NUM];
+    public TweenPosition[] tweenPos = new TweenPosition[FIRPOINT_NUM];
     public BaseWeapon weapon;
 
     float fps = 20f;
@@ -354,7 +354,7 @@ public class DemoPlayerController : MonoBehaviour
     public void ResetHp()
     {
         totalHurt = 0; 
-        GlobalVariable.blood = 10; ShowBlood(GlobalVariable.blood);
+        GlobalVariable.blood = GlobalVariable.totalBlood; ShowBlood(GlobalVariable.blood);
     }
     public void ResetScore()
     {

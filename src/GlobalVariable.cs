@@ -14,7 +14,7 @@ public class GlobalVariable
     /// Zero marks the initial scene. LoadNextLogic then moves it to 1 instead of starting a fight.
     /// </summary>
     public static int SceneID = 1;
-    public static int blood = 10;
+    public static int blood = totalBlood;
     public static GameObject OVRCameraGob;//脚本初始化统一摄像机
     public static ParticleSystem passEffect;//过关特效
     public static ParticleSystem yunshiEffect;

@@ -292,7 +292,7 @@ public class MyNPCController:MonoBehaviour
 		{
 			if (GlobalVariable.currentSceneItem.targetScore > GlobalVariable.score) 
 			{
-				LevelAccount (2);
+				LevelAccount (LevelResultType.Lose);
 			}  
 			else 
 			{

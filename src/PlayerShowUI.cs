@@ -7,7 +7,7 @@ public class PlayerShowUI : MonoBehaviour {
 	public GameObject[] weaponLevel = new GameObject[2];
 	public GunShake gunShake;
 	public bool isRotate;
-	public GameObject[] bloodGob = new GameObject[10];
+	public GameObject[] bloodGob = new GameObject[GlobalVariable.totalBlood];
 
 	public ParticleSystem[] weaponPs = new ParticleSystem[2]; 
 	private float time;

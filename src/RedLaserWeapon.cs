@@ -21,7 +21,7 @@ public class RedLaserWeapon : BaseWeapon
         // until ActivatedState clears the list.
         if (weapons.Count == 0)
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < DemoPlayerController.FIRPOINT_NUM; i++)
             {
                 GameObject weaponData = DemoCachePool.instance.GetCacheObjByName(weaponItem.bullet);
                 if (weaponData == null)
