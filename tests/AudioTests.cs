@@ -29,7 +29,7 @@ public class AudioTests
     static AudioClip Clip(string name) => Resources.Load<AudioClip>("Sounds/" + name);
 
     [Fact]
-    public void J21_SoundsPlayIn2DIn3DAtAPointAndByClip()
+    public void SoundsPlayIn2DIn3DAtAPointAndByClip()
     {
         var am = Setup();
         Assert.Same(am.transform, am.Play2DSound("Sounds/Shot_jiqiang").transform.parent);
@@ -49,7 +49,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void J21_A3DSoundFollowsItsTarget()
+    public void A3DSoundFollowsItsTarget()
     {
         var am = Setup();
         var enemy = new GameObject("Enemy");
@@ -60,7 +60,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void J21_FinishedOrStoppedSoundsAreCachedAndReused()
+    public void FinishedOrStoppedSoundsAreCachedAndReused()
     {
         var am = Setup();
         var hit = am.Play2DSound("Sounds/Hit");
@@ -82,7 +82,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void J21_OneBackgroundMusicFadesPausesAndFollowsTheMuteSettings()
+    public void OneBackgroundMusicFadesPausesAndFollowsTheMuteSettings()
     {
         var am = Setup();
         GlobalVariable.PlayBgMusic("NamcoSounds");
@@ -123,7 +123,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void J21_MySoundPlayAndSoundPlayerPlayOnTheirTriggers()
+    public void MySoundPlayAndSoundPlayerPlayOnTheirTriggers()
     {
         Setup();
         MySoundPlay Make(MySoundPlay.Trigger trigger, string clip, float delay = 0)

@@ -23,7 +23,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_TimedBehavioursHideOrPoolTheirObject()
+    public void TimedBehavioursHideOrPoolTheirObject()
     {
         Game.Reset();
         var pool = new GameObject("Pool").AddComponent<CachePoolController>();
@@ -43,7 +43,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_PlayerRigShowsTheWeaponEffectShakesTurnsToTheViewAndOpens()
+    public void PlayerRigShowsTheWeaponEffectShakesTurnsToTheViewAndOpens()
     {
         Game.Reset();
         var rig = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI_Prefabs/Player1"));
@@ -85,7 +85,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_GazeShowsAFriendlyPlanesNameAndFillsAVRSlider()
+    public void GazeShowsAFriendlyPlanesNameAndFillsAVRSlider()
     {
         Game.Reset();
         GlobalConfig.Read();
@@ -122,7 +122,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_SortOrderAndDontDestroyOnLoad()
+    public void SortOrderAndDontDestroyOnLoad()
     {
         Game.Reset();
         var panel = new GameObject("Panel");
@@ -144,7 +144,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_AnimationControllersPlayTheirClips()
+    public void AnimationControllersPlayTheirClips()
     {
         Game.Reset();
         var model = new GameObject("Model");
@@ -177,7 +177,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void J24_DrawLineItweenExportsItsPoints()
+    public void DrawLineItweenExportsItsPoints()
     {
         Game.Reset();
         string cwd = Environment.CurrentDirectory;

@@ -18,7 +18,7 @@ public class ConfigTests
     const string Scene = "2\t3\tspace_03\tmusic_02\tFly\t150";
 
     [Fact]
-    public void J19_EveryParserMapsItsColumns()
+    public void EveryParserMapsItsColumns()
     {
         Game.Reset();
         new Excel_Fresh().LoadData(T(Brush));
@@ -74,7 +74,7 @@ public class ConfigTests
     }
 
     [Fact]
-    public void J19_RowsWithIdMinusOneAreSkippedAndTheNextRowsRead()
+    public void RowsWithIdMinusOneAreSkippedAndTheNextRowsRead()
     {
         Game.Reset();
         const string skip = "-1\tcomment: skipped row";
@@ -95,7 +95,7 @@ public class ConfigTests
     }
 
     [Fact]
-    public void J19_LookupsFindWavesGroupsSoundsAndScenes()
+    public void LookupsFindWavesGroupsSoundsAndScenes()
     {
         Game.Reset();
         new Excel_Fresh().LoadData(T("10001\t1\t1\t1\tFX\tP\t1\t20\t3\t2\tA\t1", Brush, "20001\t1\t1\t1\tFX\tP\t3\t15\t1\t1\tA\t1",

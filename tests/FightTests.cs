@@ -10,7 +10,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J9_ShootingDropsUpgradesTheGunAndLoadsMissiles()
+    public void ShootingDropsUpgradesTheGunAndLoadsMissiles()
     {
         Game.Start(null, FlowTests.ToFirstFight);
         Assert.Equal(1001, Player.weapon.weaponItem._id);
@@ -23,7 +23,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J10_EnemyShotsTakeBloodMarks()
+    public void EnemyShotsTakeBloodMarks()
     {
         Game.Start(null, FlowTests.ToFirstFight);
         Game.Run("fight 4");
@@ -46,7 +46,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J11_LockIconsOverEnemiesInViewAndArrowsToThoseOutOfIt()
+    public void LockIconsOverEnemiesInViewAndArrowsToThoseOutOfIt()
     {
         Game.Start(null, FlowTests.ToFirstFight);
         for (int i = 0; i < 100 && !DemoEnemyArrowController.instance.activeArrow.Any(a => a.gameObject.activeSelf); i++)
@@ -69,7 +69,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J15_CaptionsAreTypedOneCharacterAtATimeAndChain()
+    public void CaptionsAreTypedOneCharacterAtATimeAndChain()
     {
         Game.Start(null, FlowTests.ToFirstFight.Take(5).ToArray());
         Game.Run("wait 2.5");

@@ -19,7 +19,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J5_NewGameLoadsThenCountsDownInTheLaunchScene()
+    public void NewGameLoadsThenCountsDownInTheLaunchScene()
     {
         Game.Start(null, "wait 2", "look Start", "wait 6.5");
         Assert.Equal(1, PlayerPrefs.GetInt("PassLevel"));
@@ -54,7 +54,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J6_ThePortalLoadsTheFirstLevelAndStartsTheFight()
+    public void ThePortalLoadsTheFirstLevelAndStartsTheFight()
     {
         Game.Start(null, ToFirstFight.Take(6).ToArray());
         Game.Run("fly 2.5");
@@ -68,7 +68,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J7_J8_WavesSpawnAlongTheirPathsAndTheGunsScore()
+    public void WavesSpawnAlongTheirPathsAndTheGunsScore()
     {
         Game.Start(null, ToFirstFight);
         Assert.Contains("wave 1/3", Game.Print());
@@ -88,7 +88,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J12_J13_VictorySavesTheLevelAndContinueFliesToTheNext()
+    public void VictorySavesTheLevelAndContinueFliesToTheNext()
     {
         Game.Start(null, ToFirstFight);
         Game.Run("fight 20");
@@ -105,7 +105,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J12_J13_DefeatOffersRestartOfTheSameLevel()
+    public void DefeatOffersRestartOfTheSameLevel()
     {
         Game.Start(null, ToFirstFight);
         Game.Run("look MenuPivot", "wait 40");
@@ -122,7 +122,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J13_BackToMainMenuFromTheLevelEnd()
+    public void BackToMainMenuFromTheLevelEnd()
     {
         Game.Start(null, ToFirstFight);
         Game.Run("fight 20", "look VictoryMainMenu", "wait 6.5", "wait 10", "click", "wait 3");
@@ -133,7 +133,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J14_PauseStopsTimeShowsTheScoreAndResumes()
+    public void PauseStopsTimeShowsTheScoreAndResumes()
     {
         Game.Start(null, ToFirstFight);
         Game.Run("fight 5", "press P", "wait 0.1");
@@ -151,7 +151,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J4_LevelSelectShowsRecordsAndJumpsToAnUnlockedLevel()
+    public void LevelSelectShowsRecordsAndJumpsToAnUnlockedLevel()
     {
         string save = Game.SaveWithPassLevel(2);
         PlayerPrefs.SetInt("CurrentLevel1", 120);
@@ -170,7 +170,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J12_TheLastLevelHidesContinue()
+    public void TheLastLevelHidesContinue()
     {
         string save = Game.SaveWithPassLevel(3);
         Game.Start(save, "wait 2", "look SelectLevel", "wait 6.5", "look Cell3/UnLock", "wait 1.2", "wait 9", "click", "wait 8", "fight 40");

@@ -15,7 +15,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J1_StartOpensMainMenuWithVersionAndMusic()
+    public void StartOpensMainMenuWithVersionAndMusic()
     {
         Game.Start(null, "wait 0.5");
         Assert.Equal("", Panels());
@@ -30,7 +30,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_GazeButtonsNavigateTheMenus()
+    public void GazeButtonsNavigateTheMenus()
     {
         Game.Start(null, "wait 2", "look Settings", "wait 5");
         Assert.Equal("PanelMain", Panels());
@@ -55,7 +55,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_SelectLevelOpensTheLevelMenuAndReturnGoesBack()
+    public void SelectLevelOpensTheLevelMenuAndReturnGoesBack()
     {
         string save = Game.SaveWithPassLevel(1);
         Game.Start(save, "wait 2");
@@ -68,7 +68,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_SoundSettingsAreStoredAppliedAndKept()
+    public void SoundSettingsAreStoredAppliedAndKept()
     {
         string save = Game.NewSave();
         Game.Start(save, "wait 2", "look Settings", "wait 6", "look MusicOff", "wait 6", "look SoundOff", "wait 6");

@@ -7,7 +7,7 @@ public class NpcTests
     static readonly string[] ToNpcFight = { "wait 1", "load space_npc", "wait 0.5", "click", "wait 3" };
 
     [Fact]
-    public void J17_NpcPlanesFlyShootAndExplodeWhenHit()
+    public void NpcPlanesFlyShootAndExplodeWhenHit()
     {
         Game.Start(null, ToNpcFight);
         Assert.Contains(EngineLoop.FindComponents<NPC>(), n => n.gameObject.activeInHierarchy && n.GetComponent<PlayerMove>().points.Length > 0);
@@ -32,7 +32,7 @@ public class NpcTests
     }
 
     [Fact]
-    public void J17_AimTargetStaysWhileInside_ShellsHitWithinTheirRadius_PathsComeFromActiveOnes()
+    public void AimTargetStaysWhileInside_ShellsHitWithinTheirRadius_PathsComeFromActiveOnes()
     {
         Game.Reset();
         var aim = new GameObject("Aim").AddComponent<AimTrigger>();
@@ -68,7 +68,7 @@ public class NpcTests
     }
 
     [Fact]
-    public void J16_CarriersLoseBloodPerHitAndExplodeAtZero()
+    public void CarriersLoseBloodPerHitAndExplodeAtZero()
     {
         Game.Start(null, ToNpcFight.Take(4).ToArray());
         var carrier = EngineLoop.FindComponents<HangMuAttackedTrigger>().Single();
@@ -83,7 +83,7 @@ public class NpcTests
     }
 
     [Fact]
-    public void J16_TheDemoCarrierFlashesAndExplodes()
+    public void TheDemoCarrierFlashesAndExplodes()
     {
         Game.Start(null, FlowTests.ToFirstFight);
         Game.Run("fight 20", "look Continue", "wait 6.5", "wait 8", "click", "wait 8", "look HangMu", "wait 1");
@@ -96,7 +96,7 @@ public class NpcTests
     }
 
     [Fact]
-    public void J18_TheIntroFadesAndLoadsTheLaunchScene()
+    public void TheIntroFadesAndLoadsTheLaunchScene()
     {
         Game.Start(null, "wait 1", "load space_04", "wait 7.5");
         Assert.Empty(EngineLoop.FindComponents<UIScreenLoad>());

@@ -11,7 +11,7 @@ public class PoolTests
     }
 
     [Fact]
-    public void J23_DemoCachePoolGivesCachedObjectsBackAfterTenFrames()
+    public void DemoCachePoolGivesCachedObjectsBackAfterTenFrames()
     {
         Game.Reset();
         var pool = DemoCachePool.instance;
@@ -48,7 +48,7 @@ public class PoolTests
     }
 
     [Fact]
-    public void J23_CachePoolControllerHandsOutItsInactiveChildren()
+    public void CachePoolControllerHandsOutItsInactiveChildren()
     {
         Game.Reset();
         var pool = new GameObject("Pool").AddComponent<CachePoolController>();
@@ -75,7 +75,7 @@ public class PoolTests
     }
 
     [Fact]
-    public void J23_MonoInstancePoolKeepsOneInstancePerNameAcrossScenes()
+    public void MonoInstancePoolKeepsOneInstancePerNameAcrossScenes()
     {
         Game.Reset();
         var a = MonoInstancePool.getInstance<CachePoolController>(true, "_Pool");

@@ -7,7 +7,7 @@ public class RecordTests
     static string LevelXml => Path.Combine(Application.dataPath, "Resources", "Xml", "Level.xml");
 
     [Fact]
-    public void J20_RecordsAreCreatedAddedRewrittenAndRead()
+    public void RecordsAreCreatedAddedRewrittenAndRead()
     {
         Game.Reset();
         Directory.CreateDirectory(Path.GetDirectoryName(LevelXml));

@@ -5,7 +5,7 @@ using Xunit;
 public class TimerEventTests
 {
     [Fact]
-    public void J22_TimerManagerRunsItsCallbackOncePerPeriodUntilUnregistered()
+    public void TimerManagerRunsItsCallbackOncePerPeriodUntilUnregistered()
     {
         Game.Reset();
         var key = new object();
@@ -23,7 +23,7 @@ public class TimerEventTests
     }
 
     [Fact]
-    public void J22_TimerManagerTestFiresOnceAfterItsTimeAndClearDropsWhatIsPending()
+    public void TimerManagerTestFiresOnceAfterItsTimeAndClearDropsWhatIsPending()
     {
         Game.Reset();
         var fired = new List<object>();
@@ -50,7 +50,7 @@ public class TimerEventTests
     }
 
     [Fact]
-    public void J22_UIEventNotifiesSubscribersInOrderUntilUnsubscribedOrReplaced()
+    public void UIEventNotifiesSubscribersInOrderUntilUnsubscribedOrReplaced()
     {
         Game.Reset();
         var log = new List<string>();
@@ -70,7 +70,7 @@ public class TimerEventTests
     }
 
     [Fact]
-    public void J22_GazedUIDemoButtonFiresUIStartAfter100Frames()
+    public void GazedUIDemoButtonFiresUIStartAfter100Frames()
     {
         Game.Reset();
         Game.Head();
