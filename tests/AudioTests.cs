@@ -9,14 +9,14 @@ public class AudioTests
         Game.Reset();
         GlobalConfig.Read();
         Game.Head();
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         return AudioManager.Instance;
     }
 
     static void Wait(float seconds)
     {
-        for (int i = 0; i < (int)System.Math.Round(seconds / 0.02f); i++)
-            EngineLoop.Step(0.02f);
+        for (int i = 0; i < (int)System.Math.Round(seconds / HostScript.FrameTime); i++)
+            EngineLoop.Step(HostScript.FrameTime);
     }
 
     // The playing source of that clip (null if none).
@@ -43,7 +43,7 @@ public class AudioTests
         Assert.Equal((1f, new Vector3(1, 2, 3), 1f, new Vector3(0, 0, 9), 0.3f),
             (P("Sounds/E01").spatialBlend, P("Sounds/E01").transform.position, P("Sounds/Hit").spatialBlend, P("Sounds/Hit").transform.position, P("GetItem").volume));
         am.Play2DSound("Sounds/NoSuchClip");
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Null(EngineLoop.FindObject("Sounds/NoSuchClip"));
         Game.NoScriptErrors();
     }
@@ -55,7 +55,7 @@ public class AudioTests
         var enemy = new GameObject("Enemy");
         am.PlayAudio("Sounds/Vocoder_Countdown05", false, AudioType.SOUND, enemy, false, 1f, true);
         enemy.transform.position = new Vector3(0, 5, 0);
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Equal(new Vector3(0, 5, 0), P("Sounds/Vocoder_Countdown05").transform.position);
     }
 
@@ -142,12 +142,12 @@ public class AudioTests
         Make(MySoundPlay.Trigger.OnClick, "E01").SendMessage("OnClick");
         Make(MySoundPlay.Trigger.OnMouseOut, "E02").SendMessage("OnHover", false);
         Make(MySoundPlay.Trigger.OnMouseOver, "E03").SendMessage("OnHover", false);
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Equal("True True True False False", string.Join(" ", new[] { "Hit", "E01", "E02", "E03", "Hit1" }.Select(c => P(c) != null)));
         Wait(0.35f);
         Assert.NotNull(P("Hit1"));
         onEnable.gameObject.SetActive(false);
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Null(P("Hit2"));
 
         var button = new GameObject("Button");
@@ -155,12 +155,12 @@ public class AudioTests
         button.AddComponent<BoxCollider>();
         var sp = button.AddComponent<SoundPlayer>();
         (sp.touchAudio, sp.PressAudio, sp.removeAudio, sp.volume) = (Clip("interface"), Clip("GetItem"), Clip("RollOut"), 0.4f);
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Equal((true, false), (P("interface") != null, P("GetItem") != null));
         Wait(0.12f);
         Assert.Equal(0.4f, P("GetItem").volume);
         Camera.main.transform.rotation = Quaternion.Euler(0, 180, 0);
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.NotNull(P("RollOut"));
         Game.NoScriptErrors();
     }

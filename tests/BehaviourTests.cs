@@ -11,7 +11,7 @@ public class BehaviourTests
     static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
-            EngineLoop.Step(0.02f);
+            EngineLoop.Step(HostScript.FrameTime);
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 position = default)
@@ -46,7 +46,7 @@ public class BehaviourTests
     public void PlayerRigShowsTheWeaponEffectShakesTurnsToTheViewAndOpens()
     {
         Game.Reset();
-        var rig = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI_Prefabs/Player1"));
+        var rig = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI_Prefabs/Player1"));
         Frames(1);
         var ui = rig.GetComponentInChildren<PlayerShowUI>();
         var fx = ui.weaponPs[0];

@@ -27,7 +27,7 @@ public class FightTests
     {
         Game.Start(null, FlowTests.ToFirstFight);
         Game.Run("fight 4");
-        Assert.True(GlobalVariable.blood < 10);
+        Assert.True(GlobalVariable.blood < GlobalVariable.totalBlood);
         Assert.Equal(GlobalVariable.blood, Player.bloodGob.Count(b => b.activeSelf));
         // shots fly at one speed, new or taken again from the pool
         for (int i = 0; i < 60; i++)

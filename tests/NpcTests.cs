@@ -45,7 +45,7 @@ public class NpcTests
         Collider left = Plane("left"), target = Plane("target"), other = Plane("other");
         aim.OnTriggerEnter(left);
         Object.Destroy(left.gameObject);   // gone with an earlier scene without leaving the zone
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         aim.OnTriggerEnter(target);
         aim.OnTriggerEnter(other);
         aim.OnTriggerExit(other);

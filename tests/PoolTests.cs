@@ -7,7 +7,7 @@ public class PoolTests
     static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
-            EngineLoop.Step(0.02f);
+            EngineLoop.Step(HostScript.FrameTime);
     }
 
     [Fact]

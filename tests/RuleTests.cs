@@ -111,7 +111,7 @@ public class RuleTests
             spent.BeHurt(1);
             spent.BeHurt(1);
             make(null, new[] { Model(1, 1000f) });
-            EngineLoop.Step(0.02f);
+            EngineLoop.Step(HostScript.FrameTime);
         }
         Game.NoScriptErrors();
     }
@@ -132,7 +132,7 @@ public class RuleTests
         GameObject planes = explosion.gameObject;
         DemoNPCController.instance.explosionList.Add(explosion);
         DemoNPCController.instance.ClearEnemy();
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.True(planes == null);
         Assert.Empty(DemoNPCController.instance.explosionList);
     }
@@ -170,7 +170,7 @@ public class RuleTests
         Game.Start(null, FlowTests.ToFirstFight);
         int deno = GlobalConfig.denoHurt;
         Player.ShowHurt(deno - 1);
-        Assert.Equal(10, GlobalVariable.blood);
+        Assert.Equal(GlobalVariable.totalBlood, GlobalVariable.blood);
         Player.ShowHurt(1);
         Assert.Equal(9, GlobalVariable.blood);
         Player.ShowHurt(deno * 2 + deno / 2);

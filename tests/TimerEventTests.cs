@@ -81,9 +81,9 @@ public class TimerEventTests
         var ui = UIController.Instance;
         ui.isCheck = true;
         for (int i = 0; i < 99; i++)
-            EngineLoop.Step(0.02f);
+            EngineLoop.Step(HostScript.FrameTime);
         Assert.DoesNotContain("OnUIStart", Game.Output.ToString());
-        EngineLoop.Step(0.02f);
+        EngineLoop.Step(HostScript.FrameTime);
         Assert.Contains("Error: OnUIStart", Game.Output.ToString());
         Assert.False(ui.isCheck);
         Game.NoScriptErrors();

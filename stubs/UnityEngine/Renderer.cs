@@ -55,7 +55,7 @@ namespace UnityEngine
             }
             if (!ReferenceEquals(m_Owned[index], m_Materials[index]))
             {
-                Material copy = (Material)Object.Instantiate(m_Materials[index]);
+                Material copy = Object.Instantiate(m_Materials[index]);
                 m_Materials[index] = copy;
                 m_Owned[index] = copy;
             }
